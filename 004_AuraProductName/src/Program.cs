@@ -56,7 +56,7 @@ namespace AuraProductName
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Exception caught.", ex);
+                Console.WriteLine("Exception caught: {0}", ex);
             }
 
         }
