@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Resetdefault
+{
+    public partial class App : Application
+    {
+    }
+}
