@@ -205,9 +205,9 @@ namespace FanControl
             {
                 // The culture must be chosen before any text is formatted; unknown country names
                 // keep the default language.
-                Multi_Language.IniInitial();
+                MultiLanguage.IniInitial();
 
-                switch (Multi_Language.g_szCountryName)
+                switch (MultiLanguage.g_szCountryName)
                 {
                     case "TChinese":
                         Language = System.Windows.Markup.XmlLanguage.GetLanguage("zh-Hant");

@@ -165,48 +165,48 @@ namespace GPUOverClock
                     // The layout shifts below are relative to the current margins. They run only
                     // on the first showing, so they are applied once; a later showing of a new
                     // window of this class keeps the XAML margins.
-                    if (Multi_Language.g_szCountryName.CompareTo("TChinese") == 0)
+                    if (MultiLanguage.g_szCountryName.CompareTo("TChinese") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top - 55, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("SChinese") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("SChinese") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top - 40, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("German") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("German") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top - 15, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 110, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
                         ResetText.Margin = new System.Windows.Thickness(ResetText.Margin.Left - 60, ResetText.Margin.Top, ResetText.Margin.Right, ResetText.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("French") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("French") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top + 10, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 248, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
                         ResetText.Margin = new System.Windows.Thickness(ResetText.Margin.Left - 130, ResetText.Margin.Top, ResetText.Margin.Right, ResetText.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("Spanish") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("Spanish") == 0)
                     {
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 292, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
                         ResetText.Margin = new System.Windows.Thickness(ResetText.Margin.Left - 150, ResetText.Margin.Top, ResetText.Margin.Right, ResetText.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("Italian") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("Italian") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top - 15, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 65, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
                         ResetText.Margin = new System.Windows.Thickness(ResetText.Margin.Left - 35, ResetText.Margin.Top, ResetText.Margin.Right, ResetText.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("Russian") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("Russian") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top + 10, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 270, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
                         ResetText.Margin = new System.Windows.Thickness(ResetText.Margin.Left - 140, ResetText.Margin.Top, ResetText.Margin.Right, ResetText.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("Japanese") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("Japanese") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top - 15, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                     }
-                    else if (Multi_Language.g_szCountryName.CompareTo("Portuguese") == 0)
+                    else if (MultiLanguage.g_szCountryName.CompareTo("Portuguese") == 0)
                     {
                         WarningSecond.Margin = new System.Windows.Thickness(WarningSecond.Margin.Left, WarningSecond.Margin.Top + 10, WarningSecond.Margin.Right, WarningSecond.Margin.Bottom);
                         ResetBtn.Margin = new System.Windows.Thickness(ResetBtn.Margin.Left - 55, ResetBtn.Margin.Top, ResetBtn.Margin.Right, ResetBtn.Margin.Bottom);
@@ -229,15 +229,15 @@ namespace GPUOverClock
 
                 m_bSetDfault = false;
 
-                WarningTitle.Text = Multi_Language.Translate("Disclaimer:");
-                WarningFirst.Text = Multi_Language.Translate("You will enable to change parameters about clock frequency, voltage and/or other GPU overclocking options, it may has the risk of harming your hardware.");
-                WarningSecond.Text = Multi_Language.Translate("BRIVERIA should not be accountable for any direct or indirect damages resulting from manual overclocking options or using any third party software.");
-                ResetText.Text = Multi_Language.Translate("Reset to default");
+                WarningTitle.Text = MultiLanguage.Translate("Disclaimer:");
+                WarningFirst.Text = MultiLanguage.Translate("You will enable to change parameters about clock frequency, voltage and/or other GPU overclocking options, it may has the risk of harming your hardware.");
+                WarningSecond.Text = MultiLanguage.Translate("BRIVERIA should not be accountable for any direct or indirect damages resulting from manual overclocking options or using any third party software.");
+                ResetText.Text = MultiLanguage.Translate("Reset to default");
 
-                ApplyBtn.Content = Multi_Language.Translate("Apply");
-                CancelBtn.Content = Multi_Language.Translate("Close");
-                RejectBtn.Content = Multi_Language.Translate("No");
-                AcceptBtn.Content = Multi_Language.Translate("Yes");
+                ApplyBtn.Content = MultiLanguage.Translate("Apply");
+                CancelBtn.Content = MultiLanguage.Translate("Close");
+                RejectBtn.Content = MultiLanguage.Translate("No");
+                AcceptBtn.Content = MultiLanguage.Translate("Yes");
 
                 // The worker is static, so each call adds one more subscription. After n showings
                 // the completed handler runs n times, and each run writes the static current

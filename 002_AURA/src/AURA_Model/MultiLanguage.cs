@@ -33,6 +33,10 @@ namespace AURA.AURA_Model {
         public static extern int GetSystemDefaultLCID();
         #endregion
         #region << ----- Initial def: Language setting initial ----- >>
+        // The program's own language files, in <entry assembly folder>\LangFiles.
+        public static void IniInitial() {
+            IniInitial(".");
+        }
         public static void IniInitial(string szGadgetFolder) {
             // Only the first folder ever passed is kept, so Translate(szString, szGadgetFolder)
             // can restore it afterwards.
