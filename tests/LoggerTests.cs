@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
-using Logger = FanControlDll::Logger;
-using LoggingLevel = FanControlDll::LoggingLevel;
+using FanLogger = FanControlDll::Logger;
+using FanLoggingLevel = FanControlDll::LoggingLevel;
 
 // Logger is static: these run one after another in this class, each with a folder of its own.
 public class LoggerTests
@@ -19,13 +19,13 @@ public class LoggerTests
     public void WritesOnlyTheEnabledLevelsToTheNamedFile()
     {
         string folder = NewFolder();
-        Logger.init("Fan_Control", folder);
-        Logger.enable(1);
+        FanLogger.init("Fan_Control", folder);
+        FanLogger.enable(1);
 
-        Logger.log_info("not wanted", "GPU OVERCLOCK", "CloseBtn_Click()");
-        Logger.log_error("no helper", 0, null, "Init_Gadget_UI()");
-        Logger.enable(LoggingLevel.All);
-        Logger.log_info("Finish loading setting", "GPU OVERCLOCK", "CloseBtn_Click()");
+        FanLogger.log_info("not wanted", "GPU OVERCLOCK", "CloseBtn_Click()");
+        FanLogger.log_error("no helper", 0, null, "Init_Gadget_UI()");
+        FanLogger.enable(FanLoggingLevel.All);
+        FanLogger.log_info("Finish loading setting", "GPU OVERCLOCK", "CloseBtn_Click()");
 
         string[] lines = File.ReadAllLines(Path.Combine(folder, "Fan_Control.log"));
         Assert.Equal(2, lines.Length);
@@ -37,11 +37,11 @@ public class LoggerTests
     public void KeepsAtMostTheGivenNumberOfFilesOfTheGivenSize()
     {
         string folder = NewFolder();
-        Logger.init("LogFile", folder, 1, 3);
-        Logger.enable(7);
+        FanLogger.init("LogFile", folder, 1, 3);
+        FanLogger.enable(7);
 
         for (int i = 0; i < 100; i++)
-            Logger.log_info("line " + i + new string('x', 80), "Zone", "1");
+            FanLogger.log_info("line " + i + new string('x', 80), "Zone", "1");
 
         string[] files = Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f).ToArray();
         Assert.Equal(new[] { "LogFile.1.log", "LogFile.2.log", "LogFile.log" }, files);
@@ -53,10 +53,10 @@ public class LoggerTests
     public void KeepsEveryLineWrittenFromSeveralThreads()
     {
         string folder = NewFolder();
-        Logger.init("App", folder);
-        Logger.enable(-1);
+        FanLogger.init("App", folder);
+        FanLogger.enable(-1);
 
-        Parallel.For(0, 200, i => Logger.log_error("message " + i, -1, "AppControl", "InitApp"));
+        Parallel.For(0, 200, i => FanLogger.log_error("message " + i, -1, "AppControl", "InitApp"));
 
         Assert.Equal(200, File.ReadAllLines(Path.Combine(folder, "App.log")).Length);
     }

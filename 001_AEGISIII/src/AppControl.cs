@@ -239,8 +239,30 @@ namespace AEGISIII
             return false;
         }
 
+        /// <summary>
+        /// Sends the show code with the mode; on success both shown flags are set, which HideApp
+        /// clears.
+        /// </summary>
         public bool ShowApp(UInt32 mode)
         {
+            try
+            {
+                Object[] param = { 65538u, mode, null }; // NOTIFY_CODE_SHOW_APP = 65538
+                if (!(bool)PfnCommand.Invoke(AppObject, param))
+                {
+                    Logger.log_error("[AppId = " + Id + "] Showing app failed.", -1, "AppControl", "ShowApp");
+                    return false;
+                }
+
+                m_show = true;
+                m_isAppShowed = true;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.log_error("[AppId = " + Id + "] Exception: " + ex.ToString(), -1, "AppControl", "ShowApp");
+            }
+
             return false;
         }
 
@@ -257,7 +279,7 @@ namespace AEGISIII
                     return true;
                 }
 
-                Object[] param = { 65539u, mode }; // NOTIFY_CODE_HIDE_APP = 65539
+                Object[] param = { 65539u, mode, null }; // NOTIFY_CODE_HIDE_APP = 65539
                 if (!(bool)PfnCommand.Invoke(AppObject, param))
                 {
                     Logger.log_error("[AppId = " + Id + "] Hiding app failed.", -1, "AppControl", "HideApp");
@@ -285,7 +307,7 @@ namespace AEGISIII
         {
             try
             {
-                Object[] param = { 65540u, null }; // NOTIFY_CODE_UNINIT_APP = 65540
+                Object[] param = { 65540u, null, null }; // NOTIFY_CODE_UNINIT_APP = 65540
                 if (!(bool)PfnCommand.Invoke(AppObject, param))
                 {
                     Logger.log_error("[AppId = " + Id + "] Uninitializing app failed.", -1, "AppControl", "UninitApp");

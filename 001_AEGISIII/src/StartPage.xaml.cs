@@ -132,6 +132,9 @@ namespace AEGISIII
             {
               
 
+                // The helper's logon task is registered once, under the install folder.
+                SetScheduleAndRunService(strRootPath);
+
                 WindowStartupLocation = WindowStartupLocation.CenterScreen;
                 ShowInTaskbar = false;
                 if( IsLaunchProcess == true )
@@ -171,7 +174,7 @@ namespace AEGISIII
             uint cchName = (uint)lpName.Capacity;
 
             SID_NAME_USE peUse;
-            byte[] Sid = new byte[] { 0x01, 0x02, 0x00, 0x00, 0x00, 0x00, 0x00, 0x05, 0x20, 0x00, 0x00, 0x00, 0x21, 0x02 };
+            byte[] Sid = new byte[] { 0x01, 0x02, 0x00, 0x00, 0x00, 0x00, 0x00, 0x05, 0x20, 0x00, 0x00, 0x00, 0x21, 0x02, 0x00, 0x00 };
             
             if (LookupAccountSid(null,
                     Sid,
