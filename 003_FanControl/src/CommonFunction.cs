@@ -188,6 +188,22 @@ namespace FanControl
             return 0;
         }
         /// <summary>
+        /// The id of the overclock status broadcast, whose lParam carries the status.
+        /// </summary>
+        public static uint g_uOCStatus_BroadcastMsgID()
+        {
+            try
+            {
+                return RegisterWindowMessage("WM_BRIVERIA_OC_BROADCAST_MESSAGE");
+
+            }
+            catch (Exception)
+            {
+
+            }
+            return 0;
+        }
+        /// <summary>
         /// Width goes in wParam and height in lParam. Turning the mask off sends zeros for both.
         /// The return value is always 0.
         /// </summary>

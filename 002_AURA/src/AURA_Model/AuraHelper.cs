@@ -281,8 +281,7 @@ namespace AURA.AURA_Model
 
             AuraCommonFunction.WritePrivateProfileString("G11CycleColor", "Zone1ColorCount", ColorDataClassList[0].colorCount + "", Inifile);
             AuraCommonFunction.WritePrivateProfileString("G11CycleColor", "Zone1ColorIndex", ColorDataClassList[0].colorIndex + "", Inifile);
-            // SEC1 is taken from zone 2's StaticEffect, not from zone 1's sec.
-            AuraCommonFunction.WritePrivateProfileString("G11CycleColor", "SEC1", AuraEffectUserDefineList[1].StaticEffect + "", Inifile);
+            AuraCommonFunction.WritePrivateProfileString("G11CycleColor", "SEC1", ColorDataClassList[0].sec + "", Inifile);
             AuraCommonFunction.WritePrivateProfileString("G11Zone1CycleColor1", "R", ColorDataClassList[0].zoneColor[0].R + "", Inifile);
             AuraCommonFunction.WritePrivateProfileString("G11Zone1CycleColor1", "G", ColorDataClassList[0].zoneColor[0].G + "", Inifile);
             AuraCommonFunction.WritePrivateProfileString("G11Zone1CycleColor1", "B", ColorDataClassList[0].zoneColor[0].B + "", Inifile);

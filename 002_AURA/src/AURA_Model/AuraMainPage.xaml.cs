@@ -37,42 +37,7 @@ namespace AURA.AURA_Model
             InitializeComponent();
             AuraHelper.ModelName = Model;
             AuraHelper.InitialAuraIni();
-            // Profile index 0 and 1 are defaults, 2 to 4 are the three user profiles, and any
-            // other value falls back to the main AuraIni.
-            switch (AuraHelper.iModeProfile) {                 
-                case 0:
-
-                    // On G11 and G20, when CheckOculus returns true, the first default uses
-                    // DefaultOculusIni instead of Default1Ini.
-                    if (AuraCommonFunction.CheckOculus())
-                    {
-                        if (AuraHelper.ModelName == "G11" || AuraHelper.ModelName == "G20")
-                        {
-                            SelectedIniPath = AuraHelper.DefaultOculusIni;
-                        }
-                        else
-                            SelectedIniPath = AuraHelper.Default1Ini;
-                    }
-                    else
-                        SelectedIniPath = AuraHelper.Default1Ini;
-                    
-                    break;
-                case 1:
-                    SelectedIniPath = AuraHelper.Default2Ini;
-                    break;
-                case 2:
-                    SelectedIniPath = AuraHelper.Profile1Ini;
-                    break;
-                case 3:
-                    SelectedIniPath = AuraHelper.Profile2Ini;
-                    break;
-                case 4:
-                    SelectedIniPath = AuraHelper.Profile3Ini;
-                    break;
-                default:
-                    SelectedIniPath = AuraHelper.AuraIni;
-                    break;
-            }
+            SelectedIniPath = IniPathOf(AuraHelper.iModeProfile);
 
             // LightSvr is static and is only created when SupportMachine is 17 or above, so on
             // lower values it stays null unless set elsewhere.
@@ -129,6 +94,43 @@ namespace AURA.AURA_Model
             InitialMainUI();
             SetMultiLanguage();
             AuraHelper.SetBIOS_and_Logfile();
+        }
+
+        /// <summary>
+        /// The file that holds a profile's settings.
+        /// </summary>
+        internal static string IniPathOf(int iModeProfile)
+        {
+            // Profile index 0 and 1 are defaults, 2 to 4 are the three user profiles, and any
+            // other value falls back to the main AuraIni.
+            switch (iModeProfile) {                 
+                case 0:
+
+                    // On G11 and G20, when CheckOculus returns true, the first default uses
+                    // DefaultOculusIni instead of Default1Ini.
+                    if (AuraCommonFunction.CheckOculus())
+                    {
+                        if (AuraHelper.ModelName == "G11" || AuraHelper.ModelName == "G20")
+                        {
+                            return AuraHelper.DefaultOculusIni;
+                        }
+                        else
+                            return AuraHelper.Default1Ini;
+                    }
+                    else
+                        return AuraHelper.Default1Ini;
+
+                case 1:
+                    return AuraHelper.Default2Ini;
+                case 2:
+                    return AuraHelper.Profile1Ini;
+                case 3:
+                    return AuraHelper.Profile2Ini;
+                case 4:
+                    return AuraHelper.Profile3Ini;
+                default:
+                    return AuraHelper.AuraIni;
+            }
         }
 
         private string GetProductName()
@@ -275,9 +277,11 @@ namespace AURA.AURA_Model
             }
             
             // Old models always save to the main AuraIni, profile index 5, rather than the profile
-            // picked at startup.
+            // picked at startup. The zone data goes to the file of the profile now in use, which
+            // is the one the next start reads.
             if(AuraHelper.IsOldModel())
                 AuraHelper.iModeProfile = 5;
+            SelectedIniPath = IniPathOf(AuraHelper.iModeProfile);
             
             // Replaces any earlier thread reference without waiting for it. Controls stay disabled
             // until _ThreadFunction re-enables them.

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Controls;
 using System.Timers;
 using System.Windows.Media.Animation;
-using AURA.Resource;
 using Timer = System.Timers.Timer;
 
 namespace AURA.AURA_Model
@@ -3421,9 +3420,8 @@ namespace AURA.AURA_Model
             }
             else if (AuraHelper.ModelName == "GT51")
             {
-                // GT51 sets the slave frame here, while GT51Zone3Wave reads the master frame
-                // index.
-                WaveSlaveBmpIndex = (AuraHelper.AuraEffectUserDefineList[2].WaveEffectTwoUp == 1 || AuraHelper.AuraEffectUserDefineList[2].WaveEffectUp == 1) ? 1 : 48;
+                // GT51Zone3Wave plays the master frame index.
+                WaveMasterBmpIndex = (AuraHelper.AuraEffectUserDefineList[2].WaveEffectTwoUp == 1 || AuraHelper.AuraEffectUserDefineList[2].WaveEffectUp == 1) ? 1 : 48;
                 GT51_Initial();
                 GT51_PulseEffect();
                 GT51_TimerEffect();
