@@ -107,9 +107,8 @@ namespace AURA.AURA_Model
             {
                 effect.IsChecked = (int)typeof(AuraEffectUserDefine).GetField((string)effect.Tag).GetValue(ZoneEffect) == 1;
             }
-            // Flash and dash is a comet with FlashAndDashEffect set too.
-            if (FlashAndDashRadioBtn.IsChecked == true)
-                CometRadioBtn.IsChecked = false;
+            // Flash and dash is a comet with FlashAndDashEffect set too: its button, checked after
+            // the comet's, takes the group's check.
             bool fast = ZoneEffect.PulseEffectFast == 1 || ZoneEffect.WaveEffectFast == 1;
             FastBtn.IsChecked = fast;
             SlowBtn.IsChecked = !fast;
