@@ -34,10 +34,10 @@ namespace AURA.AURA_Model
         [DllImport("ACPIWMI.dll")]
         internal static extern bool AsWMI_DeviceControl(UInt32 dwID, UInt32 dwAction);
 
-        [DllImport("ACPIWMI.dll")]
+        [DllImport("ACPIWMI.dll", EntryPoint = "AsWMI_DeviceControl")]
         internal static extern bool WMI_DeviceControl(UInt32 dwID, UInt32 dwAction);
 
-        [DllImport("ACPIWMI.dll")]
+        [DllImport("ACPIWMI.dll", EntryPoint = "AsWMI_NB_DeviceControl")]
         internal static extern bool WMI_NB_DeviceControl(UInt32 dwID, int dwAction);
 
         [DllImport("AsOculusHelper.dll")]

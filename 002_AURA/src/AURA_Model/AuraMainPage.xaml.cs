@@ -232,13 +232,17 @@ namespace AURA.AURA_Model
             ViewModelGrid.Children.Add(ModelImage);
             // Runs while the editor is open. Afterwards a new AuraModule is built and the state is
             // reloaded from the ini.
-            effectSetting.ShowSetting(Application.Current.MainWindow);
+            bool saved = effectSetting.ShowSetting(Application.Current.MainWindow);
             //设置结束后重新获取状态值
             ViewModelGrid.Children.Clear();
             myAuraModue = new AuraModule();
             ViewModelGrid.Children.Add(myAuraModue);
             RefreshMainUI();
             myAuraModue.ResetAuraEffect();
+            // OK saved: what was read back above, each zone's effect derived from it, is applied
+            // as Apply does.
+            if (saved)
+                ApplyBtn_Click(ApplyBtn, null);
         }
 
         /// <summary>
@@ -271,6 +275,7 @@ namespace AURA.AURA_Model
             {
                 WarningWindow warningWindow = new WarningWindow();
                 warningWindow.ShowSetting(Application.Current.MainWindow, true);
+                SettingBtn.IsEnabled = true;
                 RefreshMainUI();
                 myAuraModue.ResetAuraEffect();
                 return;
