@@ -11,7 +11,7 @@ namespace AURA.AURA_Model
     /// The effect editor: the profile, the zone (AuraHelper.ZoneIndex), its effect, speed and wave
     /// direction, its colours (or brightness level) and seconds, with the advanced settings and
     /// the profiles one click away. OK saves to the file the next start reads; the main page then
-    /// reads it back and applies it. CANCEL reads the files again.
+    /// reads it back and applies it; after CANCEL it only reads them back.
     /// </summary>
     public partial class AuraEffectSetting : Window
     {
@@ -265,16 +265,11 @@ namespace AURA.AURA_Model
             }
         }
 
-        /// <summary>
-        /// GT51 keeps a level zone's colour too: its red at that level, as the zone's page draws it.
-        /// </summary>
         private void LevelSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             if (ZoneCombo.SelectedIndex < 0 || LevelGrid.Visibility != Visibility.Visible)
                 return;
             Zone.BrightnessLevel = (int)LevelSlider.Value;
-            if (AuraHelper.ModelName == "GT51")
-                Zone.zoneColor[0] = new ColorHelper().ChangeColorBrightness(Colors.Red, Zone.BrightnessLevel);
         }
 
         private void SecSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
@@ -365,11 +360,10 @@ namespace AURA.AURA_Model
         }
 
         /// <summary>
-        /// Drops the edits: the profile in use and its file are read again.
+        /// Drops the edits: the main page reads the profile in use and its file again.
         /// </summary>
         private void CancelBtn_Click(object sender, RoutedEventArgs e)
         {
-            AuraHelper.InitialAuraIni();
             CommonFunction.SetMask(false, 0, 0);
             Close();
         }

@@ -230,14 +230,14 @@ namespace AURA.AURA_Model
              ModelImage.Source = new BitmapImage(new Uri(imageFile));
            
             ViewModelGrid.Children.Add(ModelImage);
-            // Runs while the editor is open. Afterwards a new AuraModule is built and the state is
-            // reloaded from the ini.
+            // Runs while the editor is open. Afterwards the state is reloaded from the ini, which
+            // drops the edits CANCEL left, and a new AuraModule is built from it.
             bool saved = effectSetting.ShowSetting(Application.Current.MainWindow);
             //设置结束后重新获取状态值
+            RefreshMainUI();
             ViewModelGrid.Children.Clear();
             myAuraModue = new AuraModule();
             ViewModelGrid.Children.Add(myAuraModue);
-            RefreshMainUI();
             myAuraModue.ResetAuraEffect();
             // OK saved: what was read back above, each zone's effect derived from it, is applied
             // as Apply does.
