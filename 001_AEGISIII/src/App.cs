@@ -84,7 +84,7 @@ namespace AEGISIII
         {
             Process[] Instances = null;
             // The helper name depends on OS bitness, and every running process with that name is
-            // ended.
+            // ended; one that has already exited or can't be ended is passed over.
             if (Environment.Is64BitOperatingSystem)
             {
                 Instances = Process.GetProcessesByName("AsProcess64");
@@ -96,7 +96,13 @@ namespace AEGISIII
             }
             foreach (Process instance in Instances)
             {
-                instance.Kill();
+                try
+                {
+                    instance.Kill();
+                }
+                catch (Exception)
+                {
+                }
             }
             base.OnExit(e);
         }

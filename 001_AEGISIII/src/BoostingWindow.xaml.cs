@@ -23,6 +23,7 @@ namespace AEGISIII
         private double m_OriginWidth, m_OriginHeigh;
         private ImageBrush iicon;
         private int iImageNumber = 1;
+        private Task m_EnumTask;
         /// <summary>
         /// Frames 1 to 38 are drawn, so this array needs at least 39 entries, and resources L1–L38
         /// and P1–P38 must exist.
@@ -133,9 +134,9 @@ namespace AEGISIII
             try
             {
                 // This call is not awaited. Enumeration runs on the thread pool while the
-                // animation plays, and the list is read when the 38 frames end (about 2.85 s at 75
-                // ms each), not when enumeration finishes.
-                EnmuProcess();
+                // animation plays, and the list is read at the end of the first run of 38 frames
+                // (about 2.85 s at 75 ms each) after enumeration finishes.
+                m_EnumTask = EnmuProcess();
                 this.AnimationGrid.Visibility = Visibility.Visible;
                 dp.Tick += new EventHandler(dispatcher_tick);
                 dp.Interval = new TimeSpan(0, 0, 0, 0, 75);
@@ -161,15 +162,18 @@ namespace AEGISIII
             iImageNumber++;
             if (iImageNumber == 39)
             {
-                // The frame is reset so a later run starts again at frame 1.
+                // The frame is reset so a later run starts again at frame 1; the animation plays
+                // again while enumeration is still running.
                 iImageNumber = 1;
+                if (!m_EnumTask.IsCompleted)
+                    return;
                 dp.Stop();
                 this.AnimationGrid.Visibility = Visibility.Collapsed;
                 ShowProcessItems();
             }
         }
 
-        private async void EnmuProcess()
+        private async Task EnmuProcess()
         {
             // The return value of AP_EnumProcess is ignored; awaiting only keeps the call off the
             // UI thread.
@@ -259,6 +263,7 @@ namespace AEGISIII
         private void BtnYes_Click(object sender, RoutedEventArgs e)
         {
             SaveChangeData();
+            SaveIf = true;
             // The buttons stay disabled until the next checkbox change.
             ButtonEnable(false);
         }
@@ -340,9 +345,9 @@ namespace AEGISIII
 
         private void CloseBtn_Click(object sender, RoutedEventArgs e)
         {
-            // This clears the mask set in ShowSetting. Unsaved check changes are discarded.
+            // This clears the mask set in ShowSetting. Unsaved check changes are discarded; an
+            // earlier save is still reported by ShowSetting.
             CommonFunction.SetMask(false, 0, 0);
-            SaveIf = false;
             Close();
         }
 

@@ -27,7 +27,9 @@ namespace AEGISIII
                 MemoryStream ms = new MemoryStream();
                 BitmapImage image = new BitmapImage();
                 ProcessName.Text = strProcessName;
-                IconReader.GetFileIcon(GetMainModuleFilepath(iProcessID), IconReader.IconSize.Small, false).ToBitmap().Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                using System.Drawing.Icon icon = IconReader.GetFileIcon(GetMainModuleFilepath(iProcessID), IconReader.IconSize.Small, false);
+                using System.Drawing.Bitmap bitmap = icon.ToBitmap();
+                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 image.BeginInit();
                 // Save leaves the stream at its end, so it is rewound before decoding.
                 ms.Seek(0, System.IO.SeekOrigin.Begin);

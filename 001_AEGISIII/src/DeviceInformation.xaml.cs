@@ -21,7 +21,7 @@ namespace AEGISIII
 
         /// <summary>
         /// Each loop keeps the last instance, so with several video controllers the last one is
-        /// shown. A null property value throws here, nothing catches it, and the constructor fails.
+        /// shown. A null property value leaves its text empty.
         /// </summary>
         private void SetSystemInformation()
         {
@@ -30,7 +30,7 @@ namespace AEGISIII
             {
                 foreach (ManagementObject item in searcher.GetInstances())
                 {
-                    tModel.Text = item.Properties["Product"].Value.ToString();
+                    tModel.Text = item.Properties["Product"].Value?.ToString();
                 }
             }
 
@@ -38,7 +38,7 @@ namespace AEGISIII
             {
                 foreach (ManagementObject item in searcher.GetInstances())
                 {
-                    tCPU.Text = item.Properties["Name"].Value.ToString();
+                    tCPU.Text = item.Properties["Name"].Value?.ToString();
                 }
             }
 
@@ -46,7 +46,7 @@ namespace AEGISIII
             {
                 foreach (ManagementObject item in searcher.GetInstances())
                 {
-                    tGPU.Text = item.Properties["Name"].Value.ToString();
+                    tGPU.Text = item.Properties["Name"].Value?.ToString();
                 }
             }
         }

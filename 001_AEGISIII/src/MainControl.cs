@@ -187,7 +187,7 @@ namespace AEGISIII
             try
             {
                 baseKey = Registry.LocalMachine;
-                RegistryKey subKey = baseKey.OpenSubKey(BASE_SUB_KEY);
+                using RegistryKey subKey = baseKey.OpenSubKey(BASE_SUB_KEY);
                 if (null == subKey)
                 {
                     Logger.log_error("Registry.LocalMachine.OpenSubKey(BASE_SUB_KEY) failed.", -1, "MainControl", "LoadRootRegInfo");
@@ -293,7 +293,7 @@ namespace AEGISIII
             try
             {
                 baseKey = Registry.LocalMachine;
-                RegistryKey appRootKey = baseKey.OpenSubKey(BASE_SUB_KEY);
+                using RegistryKey appRootKey = baseKey.OpenSubKey(BASE_SUB_KEY);
                 if (null == appRootKey)
                 {
                     Logger.log_error("Registry.LocalMachine.OpenSubKey(BASE_SUB_KEY) failed.", -1, "MainControl", "LoadAppsInfo");
@@ -303,7 +303,7 @@ namespace AEGISIII
                 string[] appNames = appRootKey.GetSubKeyNames();
                 foreach (string subKeyName in appNames)
                 {
-                    RegistryKey appKey = appRootKey.OpenSubKey(subKeyName);
+                    using RegistryKey appKey = appRootKey.OpenSubKey(subKeyName);
                     if (null == appKey)
                     {
                         Logger.log_error("baseKey.OpenSubKey(subKeyName) failed.", -1, "MainControl", "LoadAppsInfo");
@@ -434,7 +434,7 @@ namespace AEGISIII
             {
                 baseKey = Registry.LocalMachine;
 
-                RegistryKey subKey = baseKey.OpenSubKey(BASE_SUB_KEY);
+                using RegistryKey subKey = baseKey.OpenSubKey(BASE_SUB_KEY);
                 if (null == subKey)
                 {
                     Logger.log_error("Registry.LocalMachine.OpenSubKey(BASE_SUB_KEY) failed...", -1, "MainControl", "GetMatrixVersion");

@@ -60,7 +60,9 @@ namespace AEGISIII
                 // rewound because Save leaves it at the end.
                 MemoryStream ms = new MemoryStream();
                 BitmapImage image = new BitmapImage();
-                IconReader.GetFileIcon(m_strFullPath, IconReader.IconSize.Small, false).ToBitmap().Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                using System.Drawing.Icon icon = IconReader.GetFileIcon(m_strFullPath, IconReader.IconSize.Small, false);
+                using System.Drawing.Bitmap bitmap = icon.ToBitmap();
+                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 image.BeginInit();
                 ms.Seek(0, System.IO.SeekOrigin.Begin);
                 image.StreamSource = ms;

@@ -13,7 +13,7 @@ namespace AEGISIII
     public partial class ThresholdWindow : Window
     {
         /// <summary>
-        /// ShowSetting returns this after the dialog closes. Both close buttons set it false.
+        /// ShowSetting returns this after the dialog closes: true once Apply has saved.
         /// </summary>
         private bool SaveIf;
         private double m_dScaleX;
@@ -130,7 +130,6 @@ namespace AEGISIII
             //關閉定時器
             timer.IsEnabled = false;
             CommonFunction.SetMask(false, 0, 0);
-            SaveIf = false;
             Close();           
         }
 
@@ -139,7 +138,6 @@ namespace AEGISIII
             //關閉定時器
             timer.IsEnabled = false;
             CommonFunction.SetMask(false, 0, 0);
-            SaveIf = false;
             Close();
         }
 
@@ -250,6 +248,7 @@ namespace AEGISIII
             {
                 // Apply stays disabled until UIChange enables it again.
                 SaveChangeData();
+                SaveIf = true;
                 //立即儲存過資料後，套用鈕恢復灰色
                 BtnYes.IsEnabled = false;
             }

@@ -40,7 +40,7 @@ namespace AEGISIII
         }
 
 
-        private void MainCB_Click(object sender, RoutedEventArgs e)
+        private async void MainCB_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -49,28 +49,25 @@ namespace AEGISIII
                 if (MainCB.IsChecked == true)
                 {
                     SettingWindow Win = new SettingWindow(MainWindow.RootWindow.m_ScaleX, MainWindow.RootWindow.m_ScaleY);
-                    if (Win.ShowSetting(App.Current.MainWindow))
+                    // deal with XMP: Windows restarts only once the setting is applied.
+                    if (Win.ShowSetting(App.Current.MainWindow) && await FunctionSet(1))
                     {
-                        // deal with XMP
-                        FunctionSet(1);
-
                         // -r restarts Windows and -t 5 waits five seconds first.
                         Process.Start("shutdown", "-r -t 5");
                     }
                     else
                     {
-                        // Declining the confirmation puts the toggle back to its previous state.
+                        // Declining the confirmation, or a setting that was not applied, puts the
+                        // toggle back to its previous state.
                         MainCB.IsChecked = false;
                     }
                 }
                 else
                 {
                     SettingWindow Win = new SettingWindow(MainWindow.RootWindow.m_ScaleX, MainWindow.RootWindow.m_ScaleY);
-                    if (Win.ShowSetting(App.Current.MainWindow))
+                    // deal with NO XMP
+                    if (Win.ShowSetting(App.Current.MainWindow) && await FunctionSet(0))
                     {
-                        // deal with NO XMP
-                        FunctionSet(0);
-
                         Process.Start("shutdown", "-r -t 5");
                     }
                     else
@@ -92,13 +89,14 @@ namespace AEGISIII
           Boolean XMP_Set(int iMode);
 
         /// <summary>
-        /// Runs the native call on a thread-pool thread so the UI thread keeps responding.
+        /// Runs the native call on a thread-pool thread so the UI thread keeps responding, and
+        /// returns its result.
         /// </summary>
-        private async void FunctionSet(int iMode)
+        private async Task<bool> FunctionSet(int iMode)
         {
-            await Task.Run(() =>
+            return await Task.Run(() =>
             {
-                XMP_Set(iMode);
+                return XMP_Set(iMode);
             });
         }
     }

@@ -161,15 +161,17 @@ namespace AURA
                         break;
                     default:
                         // For an unlisted generation no page is created and AuraUserControl stays
-                        // null. Anything thrown from here on is swallowed by the surrounding
-                        // catch.
+                        // null. Anything thrown from here on is logged by the surrounding catch,
+                        // and InitApp then fails.
                         Logger.log_info("0x" + string.Format("{0:X}", AuraHelper.SupportMachine), "WMI error", "0xC00F0000");
                         break;
                 }
                 main.Children.Add(AuraUserControl);
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Logger.log_error(ex.Message, 0, ex.Source, "AppUserControl()");
+            }
         }
 
         /// <summary>
@@ -236,8 +238,12 @@ namespace AURA
             {
                 // The DPI factor is stored before the initialized check, so a repeated init still
                 // updates it. data1 must be a boxed double; a boxed int fails the unboxing and the
-                // call returns false.
+                // call returns false. Without a page, the constructor failed, and so does init.
                 AuraHelper.dDpiFactor = (double)data1;
+                if (AuraUserControl == null)
+                {
+                    return false;
+                }
                 if (m_isInitialized == true)
                 {
                     //Already initialized

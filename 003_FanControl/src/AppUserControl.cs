@@ -17,7 +17,7 @@ namespace FanControl
     public partial class AppUserControl : UserControl
     {
         // 一般屬性參數字串宣告
-        private static Timer m_TimerGetSpeed = new Forms.Timer();
+        private Timer m_TimerGetSpeed = new Forms.Timer();
         /// <summary>
         /// Every path below is built from the folder of the host executable, not the current
         /// directory, so it holds however the process was started.

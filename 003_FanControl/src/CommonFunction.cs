@@ -248,7 +248,7 @@ namespace FanControl
             try
             {
                 string ext = System.IO.Path.GetExtension(fileName).ToLower();
-                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
+                using Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
                 if (regKey != null && regKey.GetValue("Content Type") != null)
                 {
                     mimeType = regKey.GetValue("Content Type").ToString();

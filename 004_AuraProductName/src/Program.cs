@@ -23,6 +23,8 @@ namespace AuraProductName
                 SProductName = managementObject["Product"] == null ? "N/A" : managementObject["Product"].ToString();
 
             }
+            managementCollection.Dispose();
+            managementClass.Dispose();
             sPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             Console.WriteLine(SProductName);
             // Only these three exact names get the new installer; any other value falls through to
@@ -57,6 +59,7 @@ namespace AuraProductName
             catch (Exception ex)
             {
                 Console.WriteLine("Exception caught: {0}", ex);
+                Environment.ExitCode = 1;
             }
 
         }

@@ -27,7 +27,7 @@ namespace GPUOverClock
         [DllImport("AEGIS_III_SysModeHelper.dll", CharSet = CharSet.Unicode)]
         public static extern bool GPU_Get_OCRange(ref Int32 pnGPUOffsetMin, ref Int32 pnGPUOffsetMax, ref Int32 pnMemoryOffsetMin, ref Int32 pnMemoryOffsetMax, ref Int32 pnFanMin, ref Int32 pnFanMax, ref Int32 pnPowerTargetMin, ref Int32 pnPowerTargetMax);
 
-        private static System.Windows.Forms.Timer m_TimerGetGPUInfo = new System.Windows.Forms.Timer();
+        private System.Windows.Forms.Timer m_TimerGetGPUInfo = new System.Windows.Forms.Timer();
 
         static String m_strRootPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location);
         static String m_strGadgetPath = m_strRootPath + "\\GPU OVERCLOCK\\";
@@ -68,7 +68,8 @@ namespace GPUOverClock
         private static int m_nCurrentMode = -1;
         private static Boolean m_bInitialize = false;
         private static Boolean m_bSetDfault = false;
-        private static System.ComponentModel.BackgroundWorker m_bgWorker_MainThread = new BackgroundWorker();
+        private static System.Threading.Thread m_trdGetOCRange = null;
+        private System.ComponentModel.BackgroundWorker m_bgWorker_MainThread = new BackgroundWorker();
         public SettingWindow(double dsX, double dxY, double dDpiFactor)
         {
             try
@@ -149,8 +150,8 @@ namespace GPUOverClock
 
                 // The hardware ranges are read once per process on a background STA thread, and
                 // m_bInitialize is set only after that call returns. Until then the timer tick and
-                // GetGraphicInfo do nothing, and AcceptBtn_Click shows the default 0 to 100 ranges
-                // if the user accepts first.
+                // GetGraphicInfo do nothing, and AcceptBtn_Click waits for the thread before it
+                // shows the ranges.
                 if (!m_bInitialize)
                 {
                     System.Threading.Thread trd = new System.Threading.Thread(delegate ()
@@ -161,6 +162,7 @@ namespace GPUOverClock
                     trd.SetApartmentState(System.Threading.ApartmentState.STA);
                     trd.IsBackground = true;
                     trd.Start();
+                    m_trdGetOCRange = trd;
 
                     // The layout shifts below are relative to the current margins. They run only
                     // on the first showing, so they are applied once; a later showing of a new
@@ -239,9 +241,8 @@ namespace GPUOverClock
                 RejectBtn.Content = MultiLanguage.Translate("No");
                 AcceptBtn.Content = MultiLanguage.Translate("Yes");
 
-                // The worker is static, so each call adds one more subscription. After n showings
-                // the completed handler runs n times, and each run writes the static current
-                // values onto the sliders.
+                // Each window has its own worker, so its completed handler writes the static
+                // current values onto this window's sliders only.
                 m_bgWorker_MainThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgWorker_RunWorkerCompleted);
 
                 // Filling the sliders raises ValueChanged, which turns Apply on, so Apply is
@@ -457,6 +458,7 @@ namespace GPUOverClock
         /// </summary>
         private void AcceptBtn_Click(object sender, RoutedEventArgs e)
         {
+            m_trdGetOCRange?.Join();
             Slider_MinText_GPU.Text = m_nGPUOffsetMin.ToString();
             Slider_MaxText_GPU.Text = m_nGPUOffsetMax.ToString();
             Slider_MinText_Memory.Text = m_nMemoryOffsetMin.ToString();
@@ -477,8 +479,7 @@ namespace GPUOverClock
 
             GetGraphicInfo();
             m_TimerGetGPUInfo.Interval = 1000;
-            // The timer is static, and each acceptance adds another Tick handler. After several
-            // acceptances the tick body runs that many times each second.
+            // Each window has its own timer, which CloseBtn_Click stops.
             m_TimerGetGPUInfo.Tick += new EventHandler(Timer_SettingDlg_Tick);
             m_TimerGetGPUInfo.Enabled = true;
 

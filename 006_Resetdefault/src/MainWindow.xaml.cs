@@ -44,8 +44,7 @@ namespace Resetdefault
         {
             InitializeComponent();
             // Every firmware call and the shutdown sit inside this try; an exception from a
-            // missing native library or from CheckOculus is swallowed, which also skips Shutdown,
-            // so the hidden window is left running.
+            // missing native library or from CheckOculus ends the application with exit code 1.
             try
             {
                 // The window is hidden before any work so nothing is shown while the settings are
@@ -234,6 +233,7 @@ namespace Resetdefault
             }
             catch (Exception)
             {
+                System.Windows.Application.Current.Shutdown(1);
             }
         }
     }

@@ -391,8 +391,8 @@ namespace AURA.AURA_Model
                 AuraHelper.GeneralEffect[effect] = 1;
 
                 // BootEffect is one shared flag, and this handler also serves the sleep and
-                // shut-down boxes. Checking any of them sets it to 1.
-                AuraHelper.BootEffect = 1;
+                // shut-down boxes, so it follows the boot box alone.
+                AuraHelper.BootEffect = BootEffectBtn.IsChecked == true ? 1 : 0;
                 checkBtn.IsChecked = true;
                 OkBtn.IsEnabled = true;
 
@@ -420,7 +420,7 @@ namespace AURA.AURA_Model
                 string effect = checkBtn.Name.Replace("Btn", string.Empty);
                 this.OkBtn.IsEnabled = true;
                 checkBtn.IsChecked = false;
-                AuraHelper.BootEffect = 0;
+                AuraHelper.BootEffect = BootEffectBtn.IsChecked == true ? 1 : 0;
 
                 AuraHelper.GeneralEffect[effect] = 0;
 
@@ -678,7 +678,7 @@ namespace AURA.AURA_Model
             {
                 AuraHelper.SyncAll = 0;
                 this.OkBtn.IsEnabled = true;
-                AuraMainPage.LightSvr.SyncSwitch(false);
+                AuraMainPage.LightSvr?.SyncSwitch(false);
                 var gridChildren = this.SyncGrid.Children.OfType<CheckBox>();
                 foreach (CheckBox itm in gridChildren)
                 {
@@ -700,9 +700,10 @@ namespace AURA.AURA_Model
                 this.OkBtn.IsEnabled = true;
                 // The handler is wired to both Checked and Unchecked. A null state counts as on.
                 bool checkStatus = this.SyncEffectBtn.IsChecked != false;
-                AuraMainPage.LightSvr.SyncSwitch(checkStatus);
+                AuraMainPage.LightSvr?.SyncSwitch(checkStatus);
                 AuraHelper.SyncAll = checkStatus ? 1 : 0;
-                AuraMainPage.LightSvr.SyncStatusChange = true;
+                if (AuraMainPage.LightSvr != null)
+                    AuraMainPage.LightSvr.SyncStatusChange = true;
                 var gridChildren = this.SyncGrid.Children.OfType<CheckBox>();
                 foreach (CheckBox itm in gridChildren)
                 {

@@ -216,8 +216,8 @@ namespace AURA.AURA_Model
         /// <param name="e"></param>
         private void EffectSetting_Click(object sender, RoutedEventArgs e)
         {
-            // Spins on the UI thread until the apply thread ends, because that thread marshals
-            // back with Dispatcher.Invoke.
+            // Spins on the UI thread until the apply thread ends; that thread marshals back with
+            // Dispatcher.BeginInvoke, so it does not wait for this one.
             if (myApplyThread != null)
                 while (myApplyThread.IsAlive) ;
 
@@ -254,7 +254,7 @@ namespace AURA.AURA_Model
                 // values. Controls are re-enabled only after both finish.
                 AuraHelper.WriteAuraIniFile(SelectedIniPath);
                 AuraHelper.SetBIOS_and_Logfile();
-                PowerSwitch.Dispatcher.Invoke(new Action(() =>
+                PowerSwitch.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     PowerSwitch.IsEnabled = true;
                     SettingBtn.IsEnabled = true;
@@ -276,6 +276,7 @@ namespace AURA.AURA_Model
                 WarningWindow warningWindow = new WarningWindow();
                 warningWindow.ShowSetting(Application.Current.MainWindow, true);
                 SettingBtn.IsEnabled = true;
+                PowerSwitch.IsEnabled = true;
                 RefreshMainUI();
                 myAuraModue.ResetAuraEffect();
                 return;

@@ -591,6 +591,19 @@ namespace AURA.AURA_Model
         }
 
         /// <summary>
+        /// Named per zone, so that G21_PulseEffect can take off the handler it added earlier.
+        /// </summary>
+        private void G21_Zone1NextPulseColor(object sender, EventArgs e)
+        {
+            G21_ZoneNextPulseColor(sender, e, 1);
+        }
+
+        private void G21_Zone2NextPulseColor(object sender, EventArgs e)
+        {
+            G21_ZoneNextPulseColor(sender, e, 2);
+        }
+
+        /// <summary>
         /// Completed handler for G21 pulses. zoneIndex is 1 or 2. Zone 2's image sits on the zone 3
         /// brush, because G21 shows zone 2 on borders 3 and 4.
         /// </summary>
@@ -772,10 +785,10 @@ namespace AURA.AURA_Model
             PulseEffectStoryBoard1 = this.FindResource("WPFPulseEffectStoryBoard1") as Storyboard;
             PulseEffectStoryBoard2 = this.FindResource("WPFPulseEffectStoryBoard3") as Storyboard;
 
-            PulseEffectStoryBoard1.Completed -= new EventHandler((sender, e) => G21_ZoneNextPulseColor(sender, e, 1));
+            PulseEffectStoryBoard1.Completed -= new EventHandler(G21_Zone1NextPulseColor);
             PulseEffectStoryBoard1.Stop();
             PulseEffectStoryBoard1.Children.Clear();
-            PulseEffectStoryBoard2.Completed -= new EventHandler((sender, e) => G21_ZoneNextPulseColor(sender, e, 2));
+            PulseEffectStoryBoard2.Completed -= new EventHandler(G21_Zone2NextPulseColor);
             PulseEffectStoryBoard2.Stop();
             PulseEffectStoryBoard2.Children.Clear();
             int ZoneTotle = 0;
@@ -818,13 +831,13 @@ namespace AURA.AURA_Model
                 if (i == 0)
                 {
                     PulseEffectStoryBoard1.Children.Add(myAnimation1);
-                    PulseEffectStoryBoard1.Completed += new EventHandler((sender, e) => G21_ZoneNextPulseColor(sender, e, 1));
+                    PulseEffectStoryBoard1.Completed += new EventHandler(G21_Zone1NextPulseColor);
                     PulseEffectStoryBoard1.RepeatBehavior = new RepeatBehavior(1);
                 }
                 else if (i == 1)
                 {
                     PulseEffectStoryBoard2.Children.Add(myAnimation1);
-                    PulseEffectStoryBoard2.Completed += new EventHandler((sender, e) => G21_ZoneNextPulseColor(sender, e, 2));
+                    PulseEffectStoryBoard2.Completed += new EventHandler(G21_Zone2NextPulseColor);
                     PulseEffectStoryBoard2.RepeatBehavior = new RepeatBehavior(1);
                 }
             }
@@ -2342,7 +2355,7 @@ namespace AURA.AURA_Model
                         return;
                     }
 
-                    if (AuraHelper.AuraEffectUserDefineList[2].Power == 1 && AuraHelper.AuraEffectUserDefineList[2].PulseEffect == 1 && AuraHelper.AuraEffectUserDefineList[2].PulseEffectFast == 1 && AuraHelper.ColorDataClassList[0].sec == 4)
+                    if (AuraHelper.AuraEffectUserDefineList[2].Power == 1 && AuraHelper.AuraEffectUserDefineList[2].PulseEffect == 1 && AuraHelper.AuraEffectUserDefineList[2].PulseEffectFast == 1 && AuraHelper.ColorDataClassList[1].sec == 4)
                     {
                         return;
                     }

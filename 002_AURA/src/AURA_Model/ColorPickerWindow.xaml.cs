@@ -143,8 +143,8 @@ namespace AURA.AURA_Model
                 colorIndex = AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].colorIndex - 1;
 
             // Hue and the picker coordinates are stored as integers scaled by 1000. Dividing by
-            // 1000 turns them back into degrees or pixels.
-            hue = AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].Hue[colorIndex] / 1000;
+            // 1000 turns them back into degrees or pixels, keeping the fraction.
+            hue = (double)AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].Hue[colorIndex] / 1000;
             TriangleCanvas.Source = Colorhelp.RunTriangleUpdaterAsync(hue);
 
             // Only R, G and B are stored, so alpha is forced opaque.
@@ -335,12 +335,12 @@ namespace AURA.AURA_Model
             color.G = (byte)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "G", 0, AuraHelper.AuraIni);
             color.B = (byte)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "B", 0, AuraHelper.AuraIni);
 
-            NewCirclePos.X = AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "CirclePickerX", 0, AuraHelper.AuraIni) / 1000;
-            NewCirclePos.Y = AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "CirclePickerY", 0, AuraHelper.AuraIni) / 1000;
-            NewTrianglePos.X = AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "TrianglePickerX", 0, AuraHelper.AuraIni) / 1000;
-            NewTrianglePos.Y = AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "TrianglePickerY", 0, AuraHelper.AuraIni) / 1000;
+            NewCirclePos.X = (double)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "CirclePickerX", 0, AuraHelper.AuraIni) / 1000;
+            NewCirclePos.Y = (double)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "CirclePickerY", 0, AuraHelper.AuraIni) / 1000;
+            NewTrianglePos.X = (double)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "TrianglePickerX", 0, AuraHelper.AuraIni) / 1000;
+            NewTrianglePos.Y = (double)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "TrianglePickerY", 0, AuraHelper.AuraIni) / 1000;
 
-            hue = AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "Hue", 0, AuraHelper.AuraIni) / 1000;
+            hue = (double)AuraCommonFunction.GetPrivateProfileInt(currentCheck.Name, "Hue", 0, AuraHelper.AuraIni) / 1000;
             TriangleCanvas.Source = Colorhelp.RunTriangleUpdaterAsync(hue);
 
             ColorCanvas.Background = new SolidColorBrush(color);
@@ -369,12 +369,12 @@ namespace AURA.AURA_Model
 
         /// <summary>
         /// Writes the current colour, picker positions and hue into the zone's slot at colorIndex,
-        /// which is 1-based. Positions and hue are scaled by 1000 to fit the integer fields, so
-        /// 152.5 becomes 152500.
+        /// which is 1-based and, as in InitialColorAndPosision, no higher than colorCount.
+        /// Positions and hue are scaled by 1000 to fit the integer fields, so 152.5 becomes 152500.
         /// </summary>
         private void SaveZoneColor()
         {
-            int index = AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].colorIndex;
+            int index = Math.Min(AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].colorIndex, AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].colorCount);
             AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].zoneColor[index - 1].R = color.R;
             AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].zoneColor[index - 1].G = color.G;
             AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].zoneColor[index - 1].B = color.B;

@@ -1,6 +1,7 @@
 using CylaLor;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
@@ -181,13 +182,13 @@ namespace AURA.AURA_Model
                 {
                     if (device.Attribute("key").Value == led.id)
                     {
-                        // int.Parse and float.Parse use the current culture, so a comma decimal
-                        // locale can misread the service's numbers.
+                        // The service writes its numbers with a dot, whatever this machine's
+                        // locale, so they are read with the invariant culture.
                         led.color = int.Parse(device.Element("color").Value);
-                        led.hue = float.Parse(device.Element("hue").Value);
-                        led.saturation = Convert.ToDouble(device.Element("saturation").Value);
-                        led.lightness = Convert.ToDouble(device.Element("lightness").Value);
-                        led.hue2 = Convert.ToDouble(device.Element("hue2").Value);
+                        led.hue = float.Parse(device.Element("hue").Value, CultureInfo.InvariantCulture);
+                        led.saturation = Convert.ToDouble(device.Element("saturation").Value, CultureInfo.InvariantCulture);
+                        led.lightness = Convert.ToDouble(device.Element("lightness").Value, CultureInfo.InvariantCulture);
+                        led.hue2 = Convert.ToDouble(device.Element("hue2").Value, CultureInfo.InvariantCulture);
                         led.speed = Convert.ToInt32(device.Element("speed").Value);
                         led.direction = Convert.ToInt32(device.Element("direction").Value);
                         // hashue2 arrives as 0 or 1 text and is turned into a bool through a

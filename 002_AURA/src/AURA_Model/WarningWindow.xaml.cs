@@ -64,6 +64,11 @@ namespace AURA.AURA_Model
 
                 this.Topmost = false;
                 this.ShowDialog();
+                // However the window was closed, the mask set above is cleared.
+                if (IfSetMask)
+                {
+                    CommonFunction.SetMask(false, 0, 0);
+                }
             }
             catch (Exception)
             {
@@ -74,8 +79,6 @@ namespace AURA.AURA_Model
 
         private void YesBtn_Click(object sender, RoutedEventArgs e)
         {
-            // The mask is only cleared through the Yes button. If the window is closed another
-            // way, the mask set in ShowSetting stays on.
             if (IfSetMask)
             {
                 CommonFunction.SetMask(false, 0, 0);
