@@ -370,7 +370,8 @@ namespace AURA.AURA_Model
         /// <summary>
         /// Writes the current colour, picker positions and hue into the zone's slot at colorIndex,
         /// which is 1-based and, as in InitialColorAndPosision, no higher than colorCount.
-        /// Positions and hue are scaled by 1000 to fit the integer fields, so 152.5 becomes 152500.
+        /// Positions and hue are scaled by 1000 and rounded to fit the integer fields, so 152.5
+        /// becomes 152500 and reads back unchanged.
         /// </summary>
         private void SaveZoneColor()
         {
@@ -379,11 +380,11 @@ namespace AURA.AURA_Model
             AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].zoneColor[index - 1].G = color.G;
             AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].zoneColor[index - 1].B = color.B;
 
-            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].CirclePickerX[index - 1] = (int)(NewCirclePos.X * 1000);
-            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].CirclePickerY[index - 1] = (int)(NewCirclePos.Y * 1000);
-            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].TrianglePickerX[index - 1] = (int)(NewTrianglePos.X * 1000);
-            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].TrianglePickerY[index - 1] = (int)(NewTrianglePos.Y * 1000);
-            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].Hue[index - 1] = (int)(hue * 1000);
+            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].CirclePickerX[index - 1] = (int)Math.Round(NewCirclePos.X * 1000);
+            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].CirclePickerY[index - 1] = (int)Math.Round(NewCirclePos.Y * 1000);
+            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].TrianglePickerX[index - 1] = (int)Math.Round(NewTrianglePos.X * 1000);
+            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].TrianglePickerY[index - 1] = (int)Math.Round(NewTrianglePos.Y * 1000);
+            AuraHelper.ColorDataClassList[AuraHelper.ZoneIndex - 1].Hue[index - 1] = (int)Math.Round(hue * 1000);
         }
 
         /// <summary>
@@ -430,11 +431,11 @@ namespace AURA.AURA_Model
             AuraHelper.newStandardRecentColor.IsDefined[0] = 1;
             AuraHelper.newStandardRecentColor.RecentColor[0] = color;
 
-            AuraHelper.newStandardRecentColor.RecentCirclePickerX[0] = (int)(NewCirclePos.X * 1000);
-            AuraHelper.newStandardRecentColor.RecentCirclePickerY[0] = (int)(NewCirclePos.Y * 1000);
-            AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0] = (int)(NewTrianglePos.X * 1000);
-            AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0] = (int)(NewTrianglePos.Y * 1000);
-            AuraHelper.newStandardRecentColor.RecentHue[0] = (int)(hue * 1000);
+            AuraHelper.newStandardRecentColor.RecentCirclePickerX[0] = (int)Math.Round(NewCirclePos.X * 1000);
+            AuraHelper.newStandardRecentColor.RecentCirclePickerY[0] = (int)Math.Round(NewCirclePos.Y * 1000);
+            AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0] = (int)Math.Round(NewTrianglePos.X * 1000);
+            AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0] = (int)Math.Round(NewTrianglePos.Y * 1000);
+            AuraHelper.newStandardRecentColor.RecentHue[0] = (int)Math.Round(hue * 1000);
 
             AuraCommonFunction.WritePrivateProfileString("RecentColor1", "IsDefined", "1", AuraHelper.AuraIni);
             AuraCommonFunction.WritePrivateProfileString("RecentColor1", "R", AuraHelper.newStandardRecentColor.RecentColor[0].R.ToString(), AuraHelper.AuraIni);
@@ -444,7 +445,7 @@ namespace AURA.AURA_Model
             AuraCommonFunction.WritePrivateProfileString("RecentColor1", "CirclePickerY", AuraHelper.newStandardRecentColor.RecentCirclePickerY[0].ToString(), AuraHelper.AuraIni);
             AuraCommonFunction.WritePrivateProfileString("RecentColor1", "TrianglePickerX", AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0].ToString(), AuraHelper.AuraIni);
             AuraCommonFunction.WritePrivateProfileString("RecentColor1", "TrianglePickerY", AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0].ToString(), AuraHelper.AuraIni);
-            AuraCommonFunction.WritePrivateProfileString("RecentColor1", "Hue", ((int)(hue * 1000)).ToString(), AuraHelper.AuraIni);
+            AuraCommonFunction.WritePrivateProfileString("RecentColor1", "Hue", ((int)Math.Round(hue * 1000)).ToString(), AuraHelper.AuraIni);
         }
 
         /// <summary>
@@ -462,11 +463,11 @@ namespace AURA.AURA_Model
                 if (AuraHelper.newStandardRecentColor.RecentColor[i].R == color.R &&
                 AuraHelper.newStandardRecentColor.RecentColor[i].G == color.G &&
                 AuraHelper.newStandardRecentColor.RecentColor[i].B == color.B &&
-                AuraHelper.newStandardRecentColor.RecentCirclePickerX[i] == (int)(NewCirclePos.X * 1000) &&
-                AuraHelper.newStandardRecentColor.RecentCirclePickerY[i] == (int)(NewCirclePos.Y * 1000) &&
-                AuraHelper.newStandardRecentColor.RecentTrianglePickerX[i] == (int)(NewTrianglePos.X * 1000) &&
-                AuraHelper.newStandardRecentColor.RecentTrianglePickerY[i] == (int)(NewTrianglePos.Y * 1000) &&
-                AuraHelper.newStandardRecentColor.RecentHue[i] == (int)(hue * 1000)
+                AuraHelper.newStandardRecentColor.RecentCirclePickerX[i] == (int)Math.Round(NewCirclePos.X * 1000) &&
+                AuraHelper.newStandardRecentColor.RecentCirclePickerY[i] == (int)Math.Round(NewCirclePos.Y * 1000) &&
+                AuraHelper.newStandardRecentColor.RecentTrianglePickerX[i] == (int)Math.Round(NewTrianglePos.X * 1000) &&
+                AuraHelper.newStandardRecentColor.RecentTrianglePickerY[i] == (int)Math.Round(NewTrianglePos.Y * 1000) &&
+                AuraHelper.newStandardRecentColor.RecentHue[i] == (int)Math.Round(hue * 1000)
                 )
                 {
                     Is = true;
@@ -498,11 +499,11 @@ namespace AURA.AURA_Model
                     AuraHelper.newStandardRecentColor.IsDefined[0] = 1;
                     AuraHelper.newStandardRecentColor.RecentColor[0] = color;
 
-                    AuraHelper.newStandardRecentColor.RecentCirclePickerX[0] = (int)(NewCirclePos.X * 1000);
-                    AuraHelper.newStandardRecentColor.RecentCirclePickerY[0] = (int)(NewCirclePos.Y * 1000);
-                    AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0] = (int)(NewTrianglePos.X * 1000);
-                    AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0] = (int)(NewTrianglePos.Y * 1000);
-                    AuraHelper.newStandardRecentColor.RecentHue[0] = (int)(hue * 1000);
+                    AuraHelper.newStandardRecentColor.RecentCirclePickerX[0] = (int)Math.Round(NewCirclePos.X * 1000);
+                    AuraHelper.newStandardRecentColor.RecentCirclePickerY[0] = (int)Math.Round(NewCirclePos.Y * 1000);
+                    AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0] = (int)Math.Round(NewTrianglePos.X * 1000);
+                    AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0] = (int)Math.Round(NewTrianglePos.Y * 1000);
+                    AuraHelper.newStandardRecentColor.RecentHue[0] = (int)Math.Round(hue * 1000);
 
                     AuraCommonFunction.WritePrivateProfileString("RecentColor1", "IsDefined", "1", AuraHelper.AuraIni);
                     AuraCommonFunction.WritePrivateProfileString("RecentColor1", "R", AuraHelper.newStandardRecentColor.RecentColor[0].R.ToString(), AuraHelper.AuraIni);
@@ -512,7 +513,7 @@ namespace AURA.AURA_Model
                     AuraCommonFunction.WritePrivateProfileString("RecentColor1", "CirclePickerY", AuraHelper.newStandardRecentColor.RecentCirclePickerY[0].ToString(), AuraHelper.AuraIni);
                     AuraCommonFunction.WritePrivateProfileString("RecentColor1", "TrianglePickerX", AuraHelper.newStandardRecentColor.RecentTrianglePickerX[0].ToString(), AuraHelper.AuraIni);
                     AuraCommonFunction.WritePrivateProfileString("RecentColor1", "TrianglePickerY", AuraHelper.newStandardRecentColor.RecentTrianglePickerY[0].ToString(), AuraHelper.AuraIni);
-                    AuraCommonFunction.WritePrivateProfileString("RecentColor1", "Hue", ((int)(hue * 1000)).ToString(), AuraHelper.AuraIni);
+                    AuraCommonFunction.WritePrivateProfileString("RecentColor1", "Hue", ((int)Math.Round(hue * 1000)).ToString(), AuraHelper.AuraIni);
                     break;
                 }
             }
