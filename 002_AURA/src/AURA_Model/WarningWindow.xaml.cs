@@ -79,10 +79,7 @@ namespace AURA.AURA_Model
 
         private void YesBtn_Click(object sender, RoutedEventArgs e)
         {
-            if (IfSetMask)
-            {
-                CommonFunction.SetMask(false, 0, 0);
-            }
+            // ShowSetting clears the mask once the window has closed.
             SaveIf = false;
             this.Close();
         }
