@@ -38,7 +38,7 @@ namespace GPUOverClock
         double m_dScaleY = 0;
         double m_dDpiFactor = 0;
         double m_OriginWidth = 0;
-        double m_OriginHeigh = 0;
+        double m_OriginHeight = 0;
 
         /// <summary>
         /// These fields are static, so they are shared by every window of this class, and the
@@ -67,23 +67,23 @@ namespace GPUOverClock
         /// </summary>
         private static int m_nCurrentMode = -1;
         private static Boolean m_bInitialize = false;
-        private static Boolean m_bSetDfault = false;
+        private static Boolean m_bSetDefault = false;
         private static System.Threading.Thread m_trdGetOCRange = null;
         private System.ComponentModel.BackgroundWorker m_bgWorker_MainThread = new BackgroundWorker();
-        public SettingWindow(double dsX, double dxY, double dDpiFactor)
+        public SettingWindow(double dsX, double dsY, double dDpiFactor)
         {
             try
             {
                 InitializeComponent();
 
                 m_dScaleX = dsX;
-                m_dScaleY = dxY;
+                m_dScaleY = dsY;
                 m_dDpiFactor = dDpiFactor;
 
                 // The unscaled XAML size is kept for the mask drawn behind the dialog in
                 // ShowSetting.
                 m_OriginWidth = this.Width;
-                m_OriginHeigh = this.Height;
+                m_OriginHeight = this.Height;
 
                 this.Width = this.Width * m_dScaleX * m_dDpiFactor;
                 this.Height = this.Height * m_dScaleY * m_dDpiFactor;
@@ -94,9 +94,7 @@ namespace GPUOverClock
                 // The window and grid already have their scaled size. The canvas keeps its XAML
                 // size of 900 by 600 and is scaled about its centre by the same factor. For
                 // example, scale 1.0 with a DPI factor of 1.25 gives a 1125 by 750 window.
-                ScaleTransform CountentST = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, (ContentGrid.Width / 2), (ContentGrid.Height / 2));
-
-                ContentGrid.RenderTransform = CountentST;
+                ContentGrid.RenderTransform = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
 
                 m_bSuccessCreate = true;
             }
@@ -126,7 +124,7 @@ namespace GPUOverClock
                 // The mask is 10 smaller than the unscaled window in each direction; 900 by 600
                 // gives 890 by 590.
                 System.UInt32 nWidth = Convert.ToUInt32(m_OriginWidth - 10);
-                int nHeight = Convert.ToInt32(m_OriginHeigh - 10);
+                int nHeight = Convert.ToInt32(m_OriginHeight - 10);
                 CommonFunction.SetMask(true, nWidth, nHeight);
 
                 Init_Setting_UI();
@@ -229,7 +227,7 @@ namespace GPUOverClock
                     m_nCurrentMode = 0;
                 }
 
-                m_bSetDfault = false;
+                m_bSetDefault = false;
 
                 WarningTitle.Text = MultiLanguage.Translate("Disclaimer:");
                 WarningFirst.Text = MultiLanguage.Translate("You will enable to change parameters about clock frequency, voltage and/or other GPU overclocking options, it may has the risk of harming your hardware.");
@@ -262,11 +260,11 @@ namespace GPUOverClock
             {
                 // The mode passed to GPU_Get and GPU_Set is the one read in Init_Setting_UI, so
                 // this first tick reads the stored values for that mode, starts the worker that
-                // copies them onto the sliders, then writes the same values back. m_bSetDfault
+                // copies them onto the sliders, then writes the same values back. m_bSetDefault
                 // keeps this to once per showing, because Init_Setting_UI clears it.
-                if (m_bInitialize && !m_bSetDfault)
+                if (m_bInitialize && !m_bSetDefault)
                 {
-                    m_bSetDfault = true;
+                    m_bSetDefault = true;
 
                     GPU_Get(m_nCurrentMode, ref m_nCurrentGPUOffset, ref m_nCurrentMemoryOffset, ref m_nCurrentVoltageOffset, ref m_nCurrentFanTarget, ref m_nCurrentPowerTarget);
                     // The worker has no DoWork handler in this class, so it finishes at once and
