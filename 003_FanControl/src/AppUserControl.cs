@@ -22,7 +22,7 @@ namespace FanControl
         /// Every path below is built from the folder of the host executable, not the current
         /// directory, so it holds however the process was started.
         /// </summary>
-        private static string m_strRootPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);     // Get Assmbly root path for path generating
+        private static string m_strRootPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);     // Get Assembly root path for path generating
         private static string m_strGadgetPath = m_strRootPath + @"\Fan Control\";
         private static string m_strAEGISHelperPath = m_strRootPath + @"\AEGIS_III_SysModeHelper.dll";
         /// <summary>
@@ -57,15 +57,15 @@ namespace FanControl
         {
             switch (commandId)
             {
-                case 65537:
+                case Constants.CMD_INIT_APP:
                     return InitApp(data1);
-                case 65538:
+                case Constants.CMD_SHOW_APP:
                     return ShowApp(data1);
-                case 65539:
+                case Constants.CMD_HIDE_APP:
                     return HideApp(data1);
-                case 65540:
+                case Constants.CMD_UNINIT_APP:
                     return UninitApp(data1);
-                case 65541:
+                case Constants.CMD_SET_SCALE:
                     return SetScale(data1, data2);
                 default:
                     break;
@@ -153,7 +153,7 @@ namespace FanControl
         }
         #endregion
 
-        #region inital function
+        #region initial function
         public AppUserControl()
         {
             try
@@ -194,9 +194,9 @@ namespace FanControl
         #region Gadget init function
         //  Description:
         //          Init Gadget UI 
-        //  Arugment
+        //  Argument
         //          N/A
-        // Return Parent:
+        // Return Value:
         //          N/A 
         //      
         void Init_Gadget_UI()

@@ -207,18 +207,18 @@ namespace FanControl
         /// Width goes in wParam and height in lParam. Turning the mask off sends zeros for both.
         /// The return value is always 0.
         /// </summary>
-        public static uint SetMask(bool bMaskOn, uint width = 0, int heigh = 0)
+        public static uint SetMask(bool bMaskOn, uint width = 0, int height = 0)
         {
             try
             {
                 uint msg = RegisterWindowMessage("AEGIS III - Mask");
 
                 UIntPtr wParam = new UIntPtr(width);
-                IntPtr lPanParamel = new IntPtr(heigh);
+                IntPtr lParam = new IntPtr(height);
 
                 if (bMaskOn == true)
                 {
-                    SendMessageToMatrix(msg, wParam, lPanParamel);
+                    SendMessageToMatrix(msg, wParam, lParam);
                 }
                 else
                 {
