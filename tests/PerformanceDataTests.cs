@@ -3,7 +3,7 @@ using AEGISIII;
 using Xunit;
 
 // A chart's buffer as SystemUsage runs it each tick: the newest sample is written at TotalTime,
-// the chart drawn from the points, then MoveDate shifts the samples left.
+// the chart drawn from the points, then MoveData shifts the samples left.
 public class PerformanceDataTests
 {
     [Fact]
@@ -30,7 +30,7 @@ public class PerformanceDataTests
         cpu.Y_Point[1, cpu.TotalTime] = 160 - 30 * cpu.Unit_distance;
         cpu.CurrentValue[1, 0] = 30;
 
-        cpu.MoveDate();
+        cpu.MoveData();
 
         Assert.Equal(160 - 45.5 * 1.6, cpu.GetMainCpuPoint()[48].Y, 10);
         Assert.Equal(160 - 30 * 1.6, cpu.GetPoint(1)[48].Y, 10);
@@ -50,11 +50,11 @@ public class PerformanceDataTests
         Assert.Equal(8, tx.CheckMax());
         Assert.Equal(15, tx.Unit_distance, 10);
 
-        tx.MoveDate();
+        tx.MoveData();
         tx.RealValue[tx.TotalTime] = 0;
         Assert.Equal(8, tx.CheckMax());
-        tx.MoveDate();
-        tx.MoveDate();
+        tx.MoveData();
+        tx.MoveData();
         Assert.Equal(5, tx.CheckMax());
         Assert.Equal(24, tx.Unit_distance, 10);
     }

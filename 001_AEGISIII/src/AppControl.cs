@@ -380,49 +380,29 @@ namespace AEGISIII
             {
                 string path = FolderPath + "AppSetup.ini";
 
-                uint uiShow;
-                uiShow = GetPrivateProfileInt("Setup", "Show", 0, path);
-                m_show = (0 != uiShow) ? true : false;
+                m_show = 0 != GetPrivateProfileInt("Setup", "Show", 0, path);
 
-                uint uiWidth;
                 // GetPrivateProfileInt reads only the leading integer digits. A position written
                 // as 12.5 by a setter comes back as 12.
-                uiWidth = GetPrivateProfileInt("Setup", "Width", 0, path);
-                m_width = uiWidth;
+                m_width = GetPrivateProfileInt("Setup", "Width", 0, path);
 
-                uint uiHeight;
-                uiHeight = GetPrivateProfileInt("Setup", "Height", 0, path);
-                m_height = uiHeight;
+                m_height = GetPrivateProfileInt("Setup", "Height", 0, path);
 
-                uint uiPosX;
-                uiPosX = GetPrivateProfileInt("Setup", "PosX", 0, path);
-                m_posX = uiPosX;
+                m_posX = GetPrivateProfileInt("Setup", "PosX", 0, path);
 
-                uint uiPosY;
-                uiPosY = GetPrivateProfileInt("Setup", "PosY", 0, path);
-                m_posY = uiPosY;
+                m_posY = GetPrivateProfileInt("Setup", "PosY", 0, path);
 
-                uint uiZIndex;
-                uiZIndex = GetPrivateProfileInt("Setup", "ZIndex", 0, path);
                 // In the default unchecked context, values above int.MaxValue wrap negative. For
                 // example, 4294967295 becomes -1.
-                m_zIndex = (int)uiZIndex;
+                m_zIndex = (int)GetPrivateProfileInt("Setup", "ZIndex", 0, path);
 
-                uint uiHasGadgetMode;
-                uiHasGadgetMode = GetPrivateProfileInt("Setup", "HasGadgetMode", 0, path);
-                m_hasGadgetMode = (0 != uiHasGadgetMode) ? true : false;
+                m_hasGadgetMode = 0 != GetPrivateProfileInt("Setup", "HasGadgetMode", 0, path);
 
-                uint uiIsGadgetMode;
-                uiIsGadgetMode = GetPrivateProfileInt("Setup", "IsGadgetMode", 0, path);
-                m_isGadgetMode = (0 != uiIsGadgetMode) ? true : false;
+                m_isGadgetMode = 0 != GetPrivateProfileInt("Setup", "IsGadgetMode", 0, path);
 
-                uint uiGadgetPosX;
-                uiGadgetPosX = GetPrivateProfileInt("Setup", "GadgetPosX", 0, path);
-                m_gadgetPosX = uiGadgetPosX;
+                m_gadgetPosX = GetPrivateProfileInt("Setup", "GadgetPosX", 0, path);
 
-                uint uiGadgetPosY;
-                uiGadgetPosY = GetPrivateProfileInt("Setup", "GadgetPosY", 0, path);
-                m_gadgetPosY = uiGadgetPosY;
+                m_gadgetPosY = GetPrivateProfileInt("Setup", "GadgetPosY", 0, path);
 
                 return true;
             }

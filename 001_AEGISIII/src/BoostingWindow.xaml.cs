@@ -20,8 +20,7 @@ namespace AEGISIII
     {
         private bool SaveIf;
         private double m_dScaleX, m_dScaleY, m_dDpiFactor;
-        private double m_OriginWidth, m_OriginHeigh;
-        private ImageBrush iicon;
+        private double m_OriginWidth, m_OriginHeight;
         private int iImageNumber = 1;
         private Task m_EnumTask;
         /// <summary>
@@ -38,12 +37,12 @@ namespace AEGISIII
         /// ProcessInfo section holding Count, plus one ProcessInfo-N section per entry, with N
         /// starting at 0.
         /// </summary>
-        private string SystemIniPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\BRIVERIA\AEGIS III\AsMemoryHelper.log";
+        private string MemoryHelperLogPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\BRIVERIA\AEGIS III\AsMemoryHelper.log";
         /// <summary>
         /// This is the section in BoostBL.ini that holds one key per exe name, with the full path
         /// as its value.
         /// </summary>
-        private String mGameName = "blacklist";
+        private String mBlackListSection = "blacklist";
         [DllImport("kernel32", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         [return: MarshalAs(UnmanagedType.U4)]
         static extern int GetPrivateProfileInt([MarshalAs(UnmanagedType.LPTStr)] string section,
@@ -56,7 +55,7 @@ namespace AEGISIII
         [DllImport("kernel32", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         static extern bool WritePrivateProfileString(string section, string key, string value, string iniFilePath);
 
-        System.Windows.Threading.DispatcherTimer dp = new System.Windows.Threading.DispatcherTimer();
+        System.Windows.Threading.DispatcherTimer animationTimer = new System.Windows.Threading.DispatcherTimer();
 
         [DllImport(@".\Process\AsProcessHelper.dll")]
         internal static extern bool AP_EnumProcess(bool b);
@@ -73,7 +72,7 @@ namespace AEGISIII
                 // The unscaled size is kept for ShowSetting. For example, 640 × 1.25 scale × 1.5
                 // DPI factor gives a 1200-wide window, while the mask still gets 640 − 15 = 625.
                 m_OriginWidth = this.Width;
-                m_OriginHeigh = this.Height;
+                m_OriginHeight = this.Height;
                 this.Width = this.Width * m_dScaleX * m_dDpiFactor;
                 this.Height = this.Height * m_dScaleY * m_dDpiFactor;
                 
@@ -81,8 +80,7 @@ namespace AEGISIII
                 MainGrid.Height = this.Height;
 
                 // The canvas is scaled around its centre, which is (320, 240) for 640×480.
-                ScaleTransform st = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
-                ContentGrid.RenderTransform = st;
+                ContentGrid.RenderTransform = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
 
                 // The template must be applied before FindName, or FindName returns null and
                 // setting Text throws. The empty catch then leaves the remaining labels unset.
@@ -112,9 +110,9 @@ namespace AEGISIII
                 this.Owner = OwnerW;
                 // Convert throws if the saved width is below 15 or the height below 18. The dialog
                 // is then not shown and SaveIf is returned as it stands.
-                UInt32 l = Convert.ToUInt32(m_OriginWidth - 15);
-                int t = Convert.ToInt32(m_OriginHeigh - 18);
-                CommonFunction.SetMask(true, l, t);
+                UInt32 nWidth = Convert.ToUInt32(m_OriginWidth - 15);
+                int nHeight = Convert.ToInt32(m_OriginHeight - 18);
+                CommonFunction.SetMask(true, nWidth, nHeight);
 
                 this.ShowInTaskbar = false;
                 // This must run before ShowDialog, which blocks until the window closes.
@@ -136,11 +134,11 @@ namespace AEGISIII
                 // This call is not awaited. Enumeration runs on the thread pool while the
                 // animation plays, and the list is read at the end of the first run of 38 frames
                 // (about 2.85 s at 75 ms each) after enumeration finishes.
-                m_EnumTask = EnmuProcess();
+                m_EnumTask = EnumProcess();
                 this.AnimationGrid.Visibility = Visibility.Visible;
-                dp.Tick += new EventHandler(dispatcher_tick);
-                dp.Interval = new TimeSpan(0, 0, 0, 0, 75);
-                dp.Start();
+                animationTimer.Tick += new EventHandler(dispatcher_tick);
+                animationTimer.Interval = new TimeSpan(0, 0, 0, 0, 75);
+                animationTimer.Start();
             }
             catch (Exception m)
             {
@@ -152,11 +150,9 @@ namespace AEGISIII
         /// </summary>
         void dispatcher_tick(object sender, EventArgs e)
         {
-            iicon = this.FindResource("L" + iImageNumber.ToString()) as ImageBrush;
-            AnimationImage.Background = iicon;
+            AnimationImage.Background = this.FindResource("L" + iImageNumber.ToString()) as ImageBrush;
 
-            iicon = this.FindResource("P" + iImageNumber.ToString()) as ImageBrush;
-            AnimationImage1.Background = iicon;
+            AnimationImage1.Background = this.FindResource("P" + iImageNumber.ToString()) as ImageBrush;
 
             AnimationNumber.Text = AnimationNumberArray[iImageNumber];
             iImageNumber++;
@@ -167,13 +163,13 @@ namespace AEGISIII
                 iImageNumber = 1;
                 if (!m_EnumTask.IsCompleted)
                     return;
-                dp.Stop();
+                animationTimer.Stop();
                 this.AnimationGrid.Visibility = Visibility.Collapsed;
                 ShowProcessItems();
             }
         }
 
-        private async Task EnmuProcess()
+        private async Task EnumProcess()
         {
             // The return value of AP_EnumProcess is ignored; awaiting only keeps the call off the
             // UI thread.
@@ -191,45 +187,45 @@ namespace AEGISIII
             // and must count up from zero.
             iProcessNumber = 0;
             scrollViewerControl.Visibility = Visibility.Visible;
-            StringBuilder returnValue = new StringBuilder(256);
-            StringBuilder returnValue2 = new StringBuilder(256);
-            StringBuilder returnValue4 = new StringBuilder(256);
+            StringBuilder sbTitle = new StringBuilder(256);
+            StringBuilder sbFullPath = new StringBuilder(256);
+            StringBuilder sbDescription = new StringBuilder(256);
             // Values longer than a buffer are truncated by GetPrivateProfileString.
-            StringBuilder returnValue3 = new StringBuilder(32);
-            StringBuilder returnValue5 = new StringBuilder(32);
-            StringBuilder returnValue6 = new StringBuilder(64);
+            StringBuilder sbMemoryUse = new StringBuilder(32);
+            StringBuilder sbCPUUse = new StringBuilder(32);
+            StringBuilder sbExeName = new StringBuilder(64);
             IniFile ini = new IniFile(sPathBlackList);
-            BlackList = ini.GetKeysOnly(mGameName);
+            BlackList = ini.GetKeysOnly(mBlackListSection);
 
             List<String> list = new List<string>();
             // With no log file or no Count key, this is 0 and the list stays empty.
-            int count = GetPrivateProfileInt("ProcessInfo", "Count", 0, SystemIniPath);
+            int count = GetPrivateProfileInt("ProcessInfo", "Count", 0, MemoryHelperLogPath);
             for (int i = 0; i < count; i++)
             {
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "Title", "", returnValue, 256, SystemIniPath);
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "FullPath", "", returnValue2, 256, SystemIniPath);
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "Title", "", sbTitle, 256, MemoryHelperLogPath);
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "FullPath", "", sbFullPath, 256, MemoryHelperLogPath);
                 // This match is case-sensitive and keeps this application's own processes out of
                 // the list.
-                if (returnValue.ToString().Contains("AEGIS") || returnValue2.ToString().Contains("AEGIS")) continue;
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "MemoryUse_1000_MB", "", returnValue3, 32, SystemIniPath);
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "CPUUse_1000_Percent", "", returnValue5, 32, SystemIniPath);
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "ExeName", "", returnValue6, 64, SystemIniPath);
-                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "FileDescription", "", returnValue4, 256, SystemIniPath);
+                if (sbTitle.ToString().Contains("AEGIS") || sbFullPath.ToString().Contains("AEGIS")) continue;
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "MemoryUse_1000_MB", "", sbMemoryUse, 32, MemoryHelperLogPath);
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "CPUUse_1000_Percent", "", sbCPUUse, 32, MemoryHelperLogPath);
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "ExeName", "", sbExeName, 64, MemoryHelperLogPath);
+                GetPrivateProfileString("ProcessInfo-" + i.ToString().Trim(), "FileDescription", "", sbDescription, 256, MemoryHelperLogPath);
                 // Rows are keyed by ExeName, the same key the blacklist uses, so only the first
                 // process of each exe is shown.
-                if (list.Contains(returnValue6.ToString()))
+                if (list.Contains(sbExeName.ToString()))
                 {
                     continue;
                 }
-                ProcessItem ci = new ProcessItem(returnValue.ToString(),returnValue4.ToString(), returnValue2.ToString(), returnValue6.ToString(), Convert.ToDouble(returnValue5.ToString()), Convert.ToDouble(returnValue3.ToString()));
+                ProcessItem ci = new ProcessItem(sbTitle.ToString(),sbDescription.ToString(), sbFullPath.ToString(), sbExeName.ToString(), Convert.ToDouble(sbCPUUse.ToString()), Convert.ToDouble(sbMemoryUse.ToString()));
                 // The handler is subscribed before IsChecked is set, so pre-checked rows are
                 // counted.
                 ci.CheckEvent += new EventHandler(ItemCheck);
-                if (BlackList.Contains(returnValue6.ToString()))
+                if (BlackList.Contains(sbExeName.ToString()))
                 {
                     ci.ProcessCB.IsChecked = true;
                 }
-                list.Add(returnValue6.ToString());
+                list.Add(sbExeName.ToString());
                 this.ProcessItemsPanel.Children.Add(ci);
             }
             
@@ -278,16 +274,16 @@ namespace AEGISIII
                     if (a.ProcessCB.IsChecked == true)
                     {
                         // Each checked row is written as exe = full path.
-                        WritePrivateProfileString(mGameName, a.m_strExe, a.m_strFullPath, sPathBlackList);
+                        WritePrivateProfileString(mBlackListSection, a.m_strExe, a.m_strFullPath, sPathBlackList);
                         list.Add(a.m_strExe);
                     }
                     else
                     {
-                        if (BlackList.Contains(a.m_strExe.ToString()))
+                        if (BlackList.Contains(a.m_strExe))
                         {
                             // A null value deletes the key. Only exes already in the saved list
                             // are removed.
-                            WritePrivateProfileString(mGameName, a.m_strExe, null, sPathBlackList);
+                            WritePrivateProfileString(mBlackListSection, a.m_strExe, null, sPathBlackList);
                         }
                     }
                 }
@@ -304,13 +300,13 @@ namespace AEGISIII
 
         private void BtnCancel_Click(object sender, RoutedEventArgs e)
         {
-            RetruenToBefore();
+            ReturnToBefore();
             // ItemCheck re-enabled the buttons during the restore, so they are disabled
             // afterwards.
             ButtonEnable(false);
         }
 
-        private void RetruenToBefore()
+        private void ReturnToBefore()
         {
             try
             {
@@ -320,7 +316,7 @@ namespace AEGISIII
                 ProcessCB.IsChecked = false;
                 foreach (ProcessItem c in this.ProcessItemsPanel.Children)
                 {
-                    if (BlackList.Contains(c.m_strExe.ToString()))
+                    if (BlackList.Contains(c.m_strExe))
                     {
                         c.ProcessCB.IsChecked = true;
                     }

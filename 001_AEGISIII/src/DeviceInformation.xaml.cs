@@ -53,8 +53,8 @@ namespace AEGISIII
 
         public void setHDRAM(double dHDDAvailable, double dRAMAvailable)
         {
-            tHDDavailable.Text = "(" + dHDDAvailable.ToString() + " GB available)";
-            tMemoryavailabe.Text = "(" + dRAMAvailable.ToString() + " GB available)";
+            tHDDAvailable.Text = "(" + dHDDAvailable.ToString() + " GB available)";
+            tMemoryAvailable.Text = "(" + dRAMAvailable.ToString() + " GB available)";
         }
     }
 }

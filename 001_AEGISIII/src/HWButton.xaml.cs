@@ -12,26 +12,25 @@ namespace AEGISIII
     /// </summary>
     public partial class HWButton : UserControl
     {
-        private string sExcutePath = "";
+        private string sExecutePath = "";
         
         #region Constructor
         /// <summary>
-        /// If iIconName is not a resource key, FindResource throws and the catch leaves the icon
+        /// If sIconName is not a resource key, FindResource throws and the catch leaves the icon
         /// blank. A disabled button gets neither name nor icon.
         /// </summary>
-        public HWButton( string sBtnName, string iIconName, bool bIsEnable , string ExcutePath)
+        public HWButton( string sBtnName, string sIconName, bool bIsEnable , string ExecutePath)
         {
             try
             {
                 InitializeComponent();
-                sExcutePath = ExcutePath;
+                sExecutePath = ExecutePath;
                 MainBtn.IsEnabled = bIsEnable;
                 if (bIsEnable)
                 {
                     
                     BtnName.Text = sBtnName;
-                    ImageBrush myBrush = this.FindResource(iIconName) as ImageBrush;
-                    Icon.Background = myBrush;
+                    Icon.Background = this.FindResource(sIconName) as ImageBrush;
                 }
             }
             catch
@@ -54,8 +53,8 @@ namespace AEGISIII
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
                 // Starts the tool from its own folder and passes no arguments. Any start failure,
                 // including an empty path, is swallowed.
-                startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(sExcutePath);
-                startInfo.FileName = sExcutePath;
+                startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(sExecutePath);
+                startInfo.FileName = sExecutePath;
                 System.Diagnostics.Process.Start(startInfo);
             }
             catch

@@ -7,7 +7,7 @@ namespace AEGISIII
     /// <summary>
     /// The sample buffer of one chart: RealTotalTime samples per series, oldest at index 0 on the
     /// left edge, newest at TotalTime on the right edge. A tick writes the newest sample, the chart
-    /// is drawn, and MoveDate shifts every sample one place to the left.
+    /// is drawn, and MoveData shifts every sample one place to the left.
     /// </summary>
     public class PerformanceData
     {
@@ -109,7 +109,7 @@ namespace AEGISIII
         /// Shifts every sample one place to the left; the newest slot keeps its value until the
         /// next tick writes it.
         /// </summary>
-        public void MoveDate()
+        public void MoveData()
         {
             for (int i = 0; i < TotalTime; i++)
             {

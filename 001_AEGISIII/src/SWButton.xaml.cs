@@ -14,29 +14,28 @@ namespace AEGISIII
     /// </summary>
     public partial class SWButton : UserControl
     {
-        private string sExcutePath = "";
-        private string sExcuteCommand = "";
+        private string sExecutePath = "";
+        private string sExecuteCommand = "";
 
         #region Constructor
         /// <summary>
-        /// If iIconName is not a resource key, FindResource throws and the catch leaves the icon
+        /// If sIconName is not a resource key, FindResource throws and the catch leaves the icon
         /// blank, with the name already set. A disabled button gets neither name nor icon.
         /// </summary>
-        public SWButton( string sBtnName , string iIconName  , bool bIsEnable , string ExcutePath , string Commandline = "")
+        public SWButton( string sBtnName , string sIconName  , bool bIsEnable , string ExecutePath , string Commandline = "")
         {
             try
             {
                 InitializeComponent();
                
                 MainBtn.IsEnabled = bIsEnable;
-                sExcutePath = ExcutePath;
-                sExcuteCommand = Commandline;
+                sExecutePath = ExecutePath;
+                sExecuteCommand = Commandline;
                 if (bIsEnable)
                 {   
                     
                     BtnName.Text = sBtnName;
-                    ImageBrush myBrush = this.FindResource(iIconName) as ImageBrush;
-                    Icon.Background = myBrush;
+                    Icon.Background = this.FindResource(sIconName) as ImageBrush;
                 }
              }
             catch
@@ -57,9 +56,9 @@ namespace AEGISIII
                 ProcessStartInfo startInfo = new ProcessStartInfo();
                 // The working directory is the program's own folder, so relative paths it uses
                 // resolve there. Any start failure, including an empty path, is swallowed.
-                startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(sExcutePath);
-                startInfo.FileName = sExcutePath;
-                startInfo.Arguments = sExcuteCommand;
+                startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(sExecutePath);
+                startInfo.FileName = sExecutePath;
+                startInfo.Arguments = sExecuteCommand;
                 Process.Start(startInfo);
             }
             catch

@@ -11,7 +11,7 @@ namespace AEGISIII
     {
         private bool m_bConfirmed = false;
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
 
         public SettingWindow(double dsX, double dsY)
         {
@@ -19,7 +19,7 @@ namespace AEGISIII
 
             // The mask in ShowSetting takes the unscaled size, as the other dialogs do.
             m_OriginWidth = Width;
-            m_OriginHeigh = Height;
+            m_OriginHeight = Height;
             Width = Width * dsX;
             Height = Height * dsY;
             MainGrid.Width = Width;
@@ -38,7 +38,7 @@ namespace AEGISIII
         {
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
             Owner = OwnerW;
-            CommonFunction.SetMask(true, Convert.ToUInt32(m_OriginWidth - 10), Convert.ToInt32(m_OriginHeigh - 10));
+            CommonFunction.SetMask(true, Convert.ToUInt32(m_OriginWidth - 10), Convert.ToInt32(m_OriginHeight - 10));
             ShowDialog();
             return m_bConfirmed;
         }

@@ -1,4 +1,3 @@
-using AEGISIII;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using System;
@@ -50,7 +49,7 @@ namespace AEGISIII
             SidTypeComputer
         }
 
-        DispatcherTimer dp = new DispatcherTimer();
+        DispatcherTimer animationTimer = new DispatcherTimer();
 
         int LoadingTime = 20;
         /// <summary>
@@ -64,7 +63,7 @@ namespace AEGISIII
         private Double m_dScaleY;
         private Double m_dDpiFactor;
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
         private bool SaveIf = false;
 
         // The animation value was capture by the AEGIS III animation, 
@@ -98,19 +97,14 @@ namespace AEGISIII
 
                 // Keep the unscaled size before it is overwritten below.
                 m_OriginWidth = this.Width;
-                m_OriginHeigh = this.Height;
+                m_OriginHeight = this.Height;
                 this.Width = this.Width * m_dScaleX * m_dDpiFactor;
                 this.Height = this.Height * m_dScaleY * m_dDpiFactor;
                 MainGrid.Width = this.Width;
                 MainGrid.Height = this.Height;
 
 
-                ScaleTransform myScaleTransform = new ScaleTransform();
-                myScaleTransform.ScaleX = m_dScaleX * m_dDpiFactor;
-                myScaleTransform.ScaleY = m_dScaleY * m_dDpiFactor;
-                myScaleTransform.CenterX = ContentGrid.Width / 2;
-                myScaleTransform.CenterY = ContentGrid.Height / 2;
-                ContentGrid.RenderTransform = myScaleTransform;
+                ContentGrid.RenderTransform = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
             }
             catch
             {
@@ -140,9 +134,9 @@ namespace AEGISIII
                 if( IsLaunchProcess == true )
                 LoadingTime= LoadingTime*2; // The animation had n't be completed when system launch process.
 
-                dp.Tick += new System.EventHandler(dispatcher_tick);
-                dp.Interval = new TimeSpan(0, 0, 0, 0, LoadingTime);
-                dp.Start();
+                animationTimer.Tick += new System.EventHandler(dispatcher_tick);
+                animationTimer.Interval = new TimeSpan(0, 0, 0, 0, LoadingTime);
+                animationTimer.Start();
                 ShowDialog();
             }
             catch (Exception)
@@ -249,7 +243,7 @@ namespace AEGISIII
             // last array entry. A larger limit would read past the end of the array.
             if (iImageNumber == 50)
             {
-                dp.Stop();
+                animationTimer.Stop();
                 this.Close();
 
             }

@@ -276,7 +276,7 @@ namespace AEGISIII
 
                 // Raw value is divided by 1024 and then by 100, e.g. 204800 gives 2.0. This
                 // unscaled value is what is stored, and it is scaled to pixels only in
-                // DrawIntenetTxData.
+                // DrawInternetTxData.
                 tempTX = (double.Parse(ReadIniTemp.ToString()) / 1024.0 / 100.0);  // 轉成MB
 
                 Internet_TX.RealValue[Internet_TX.TotalTime] = tempTX;            // 目地值
@@ -337,10 +337,10 @@ namespace AEGISIII
                 DrawGPUData();
 
                 // 繪圖InternetRx
-                DrawIntenetRxData();
+                DrawInternetRxData();
 
                 // 繪圖InternetTx
-                DrawIntenetTxData();
+                DrawInternetTxData();
 
                 // 繪圖CPU LOADING
                 DrawCpuUsageData_small(iCPUCorePage);
@@ -433,7 +433,7 @@ namespace AEGISIII
                 CPULineGrid.Children.Add(pathgeo);
 
                 // 回推一筆所有座標
-                CPU_Usage.MoveDate();
+                CPU_Usage.MoveData();
             }
             catch (Exception) { }
         }
@@ -511,7 +511,7 @@ namespace AEGISIII
                 GPULineGrid.Children.Add(pathgeo);
 
                 // 回推一筆所有座標
-                GPU_Usage.MoveDate();
+                GPU_Usage.MoveData();
             }
             catch (Exception) { }
         }
@@ -522,7 +522,7 @@ namespace AEGISIII
         /// Same outline as the CPU chart, but the stored samples are raw rates and are turned into
         /// pixel Y here.
         /// </summary>
-        private void DrawIntenetTxData()
+        private void DrawInternetTxData()
         {
             try
             {
@@ -599,14 +599,14 @@ namespace AEGISIII
 
                 // Called only after the path is built, so the sample just written at TotalTime is
                 // part of this tick's drawing.
-                Internet_TX.MoveDate();
+                Internet_TX.MoveData();
             }
             catch (Exception) { }
         }
         #endregion
 
         #region 繪圖功能  Network Rx
-        private void DrawIntenetRxData()
+        private void DrawInternetRxData()
         {
             try
             {
@@ -677,7 +677,7 @@ namespace AEGISIII
 
                 InterNetLineGridD.Children.Add(pathgeo);
 
-                Internet_RX.MoveDate();
+                Internet_RX.MoveData();
             }
             catch (Exception) { }
         }
@@ -725,7 +725,7 @@ namespace AEGISIII
                     {
                         // The points are CPU_Usage pixel coordinates for the 640 x 160 grid, and
                         // the scale maps them into the small grid. This runs after
-                        // DrawCpuUsageData has already called MoveDate on CPU_Usage.
+                        // DrawCpuUsageData has already called MoveData on CPU_Usage.
                         points[j].X = points[j].X * CPUScaleX;
                         points[j].Y = points[j].Y * CPUScaleY;
                     }

@@ -15,18 +15,18 @@ namespace AEGISIII
         /// subscribes only after the constructor returns, so anything raised during construction
         /// reaches no handler.
         /// </summary>
-        public event System.EventHandler UpdateDataChangeEvnet;        //事件具現化EventHandler(這邊是委派具現化)
+        public event System.EventHandler UpdateDataChangeEvent;        //事件具現化EventHandler(這邊是委派具現化)
         protected virtual void OnDataChange()
         {
-            if (UpdateDataChangeEvnet != null)
+            if (UpdateDataChangeEvent != null)
             {
-                UpdateDataChangeEvnet(this, System.EventArgs.Empty);        //this為事件來源者，第二個參數為事件的資料，用System.EventArgs. Empty代表我們不用指定任何資料
+                UpdateDataChangeEvent(this, System.EventArgs.Empty);        //this為事件來源者，第二個參數為事件的資料，用System.EventArgs. Empty代表我們不用指定任何資料
             }
         }
 
         private Color WarnColor;
         private Color NormalColor;
-        private Color HightColor;
+        private Color HighColor;
 
         public double mMaxValue;
         public double mHighValue;
@@ -64,7 +64,7 @@ namespace AEGISIII
 
                 WarnColor = Color.FromArgb(255, 255, 198, 0);
                 NormalColor = Color.FromArgb(255, 8, 255, 240);
-                HightColor = Color.FromArgb(255, 207, 10, 44);
+                HighColor = Color.FromArgb(255, 207, 10, 44);
 
                 TName.Text = mName;
                 MaxValueText.Text = mMaxValue.ToString();
@@ -165,11 +165,11 @@ namespace AEGISIII
             {
                 double dUpper =SliderUpper.Value;
                 // Hidden first so the icon shows only in the over-limit branch.
-                warnningIcon.Visibility = Visibility.Hidden;
+                warningIcon.Visibility = Visibility.Hidden;
                 if (mCurrentValue > dUpper)
                 {
-                    ProgressValue.Foreground = new SolidColorBrush(HightColor);
-                    warnningIcon.Visibility = Visibility.Visible;
+                    ProgressValue.Foreground = new SolidColorBrush(HighColor);
+                    warningIcon.Visibility = Visibility.Visible;
                 }
                 else if (mCurrentValue >= dUpper * 0.9 && mCurrentValue<=dUpper)
                 {

@@ -20,7 +20,7 @@ namespace AEGISIII
         private double m_dScaleY;
         private double m_dDpiFactor;
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
 
         private int ItemCount;
 
@@ -50,7 +50,7 @@ namespace AEGISIII
 
                 // 先取得視窗長寬
                 m_OriginWidth = this.Width;
-                m_OriginHeigh = this.Height;
+                m_OriginHeight = this.Height;
 
                 // 重設視窗長寬
                 this.Width = this.Width * m_dScaleX * m_dDpiFactor;
@@ -60,8 +60,7 @@ namespace AEGISIII
                 MainGrid.Height = this.Height;
 
                 // Scale
-                ScaleTransform st = new ScaleTransform((m_dScaleX * m_dDpiFactor), (m_dScaleY * m_dDpiFactor), ContentGrid.Width / 2, ContentGrid.Height / 2);
-                ContentGrid.RenderTransform = st;
+                ContentGrid.RenderTransform = new ScaleTransform(m_dScaleX * m_dDpiFactor, m_dScaleY * m_dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
 
                 // 套版
                 BtnYes.ApplyTemplate();
@@ -161,13 +160,11 @@ namespace AEGISIII
                 Owner = OwnerW;
 
 
-                uint Width;
-                int Height;
-                Width = Convert.ToUInt32(m_OriginWidth - 15);
-                Height = Convert.ToInt32(m_OriginHeigh - 18);
+                uint nWidth = Convert.ToUInt32(m_OriginWidth - 15);
+                int nHeight = Convert.ToInt32(m_OriginHeight - 18);
 
 
-                CommonFunction.SetMask(true, Width, Height);
+                CommonFunction.SetMask(true, nWidth, nHeight);
 
                 //開啟定時器
                 timer.IsEnabled = true;
@@ -204,35 +201,35 @@ namespace AEGISIII
                     string strSectionName = "Temperature-" + i.ToString();
                     GetPrivateProfileString(strSectionName, "Name", "", ReadIniTemp, 32, SystemIniPath);
                     strName = ReadIniTemp.ToString();
-                    dDefaultValue = (double)GetPrivateProfileInt(strSectionName, "Default", 0, SystemIniPath);
+                    dDefaultValue = GetPrivateProfileInt(strSectionName, "Default", 0, SystemIniPath);
                     iValue = GetPrivateProfileInt(strSectionName, "Current", 0, SystemIniPath);
-                    bAlarmStatus = GetPrivateProfileInt(strSectionName, "Alert", 0, SystemIniPath) != 0 ? true : false;
+                    bAlarmStatus = GetPrivateProfileInt(strSectionName, "Alert", 0, SystemIniPath) != 0;
                     TemperatureControl TempControl = new TemperatureControl(strSectionName, strName, 100, dDefaultValue, iValue, bAlarmStatus);
-                    TempControl.UpdateDataChangeEvnet += this.UIChange;
+                    TempControl.UpdateDataChangeEvent += this.UIChange;
                     TemperatureSP.Children.Add(TempControl);
                 }
 
                 //讀取所有電壓設定值
-                int iVatageCount = GetPrivateProfileInt("Voltage", "Count", 0, SystemIniPath);
-                for (int j = 0; j < iVatageCount; j++)
+                int iVoltageCount = GetPrivateProfileInt("Voltage", "Count", 0, SystemIniPath);
+                for (int j = 0; j < iVoltageCount; j++)
                 {
                     string strSectionName = "Voltage-" + j.ToString();
                     GetPrivateProfileString(strSectionName, "Name", "", ReadIniTemp, 32, SystemIniPath);
                     strName = ReadIniTemp.ToString();
                     // All voltage values are read as integers. SaveChangeData writes the limits as
                     // thousandths.
-                    dUpperValue = (double)GetPrivateProfileInt(strSectionName, "ThresholdHigh", 0, SystemIniPath);
-                    dMaxValue = (double)GetPrivateProfileInt(strSectionName, "Threshold", 0, SystemIniPath);
-                    dDefaultValue = (double)GetPrivateProfileInt(strSectionName, "Default_High", 0, SystemIniPath);
-                    dDefaultLow = (double)GetPrivateProfileInt(strSectionName, "Default_Low", 0, SystemIniPath);
+                    dUpperValue = GetPrivateProfileInt(strSectionName, "ThresholdHigh", 0, SystemIniPath);
+                    dMaxValue = GetPrivateProfileInt(strSectionName, "Threshold", 0, SystemIniPath);
+                    dDefaultValue = GetPrivateProfileInt(strSectionName, "Default_High", 0, SystemIniPath);
+                    dDefaultLow = GetPrivateProfileInt(strSectionName, "Default_Low", 0, SystemIniPath);
                     iValue = GetPrivateProfileInt(strSectionName, "Current", 0, SystemIniPath);
-                    bAlarmStatus = GetPrivateProfileInt(strSectionName, "Alert", 0, SystemIniPath) != 0 ? true : false;
+                    bAlarmStatus = GetPrivateProfileInt(strSectionName, "Alert", 0, SystemIniPath) != 0;
                     VoltageControl VoltageControl = new VoltageControl(strSectionName, strName, dUpperValue, dMaxValue, dDefaultValue, dDefaultLow, iValue, bAlarmStatus);
-                    VoltageControl.UpdateDataChangeEvnet += this.UIChange;
+                    VoltageControl.UpdateDataChangeEvent += this.UIChange;
                     VoltageSP.Children.Add(VoltageControl);
                 }
 
-                ItemCount = TMPCount + iVatageCount;
+                ItemCount = TMPCount + iVoltageCount;
 
             }
             catch

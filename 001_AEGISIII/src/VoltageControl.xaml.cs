@@ -13,7 +13,7 @@ namespace AEGISIII
         /// <summary>
         /// Raised after the alarm check box is clicked or a slider moves.
         /// </summary>
-        public event System.EventHandler UpdateDataChangeEvnet;
+        public event System.EventHandler UpdateDataChangeEvent;
 
         public string mSectionName;
         private double mCurrentValue;
@@ -53,13 +53,13 @@ namespace AEGISIII
         private void ColorAdjust()
         {
             bool outside = mCurrentValue > SliderUpper.Value || mCurrentValue < SliderLower.Value;
-            warnningIcon.Visibility = outside ? Visibility.Visible : Visibility.Hidden;
+            warningIcon.Visibility = outside ? Visibility.Visible : Visibility.Hidden;
             ProgressValue.Foreground = new SolidColorBrush(outside ? Color.FromArgb(255, 207, 10, 44) : Color.FromArgb(255, 8, 255, 240));
         }
 
         private void AlarmCheck_Click(object sender, RoutedEventArgs e)
         {
-            UpdateDataChangeEvnet?.Invoke(this, System.EventArgs.Empty);
+            UpdateDataChangeEvent?.Invoke(this, System.EventArgs.Empty);
         }
 
         private void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
@@ -67,7 +67,7 @@ namespace AEGISIII
             if (IsInitialized)
             {
                 ColorAdjust();
-                UpdateDataChangeEvnet?.Invoke(this, System.EventArgs.Empty);
+                UpdateDataChangeEvent?.Invoke(this, System.EventArgs.Empty);
             }
         }
     }
