@@ -200,15 +200,15 @@ namespace AURA
             // 0x00010005 scale. Any other ID returns false.
             switch (commandId)
             {
-                case 0x00010001:
+                case Constants.CMD_INIT_APP:
                     return InitApp(data1, data2);
-                case 0x00010002:
+                case Constants.CMD_SHOW_APP:
                     return ShowApp(data1);
-                case 0x00010003:
+                case Constants.CMD_HIDE_APP:
                     return HideApp(data1);
-                case 0x00010004:
+                case Constants.CMD_UNINIT_APP:
                     return UninitApp(data1);
-                case 0x00010005:
+                case Constants.CMD_SET_SCALE:
                     return SetScale(data1, data2);
                 default:
                     return false;

@@ -17,7 +17,7 @@ namespace AURA.AURA_Model
     {
         bool SaveIf;
         double m_OriginWidth;
-        double m_OriginHeigh;
+        double m_OriginHeight;
         private Thread myApplyThread;
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace AURA.AURA_Model
         private void SetScale()
         {
             this.m_OriginWidth = this.Width;
-            this.m_OriginHeigh = this.Height;
+            this.m_OriginHeight = this.Height;
             // This scales both the window and its content, for example 600 × 1.25 × 1.0 = 750
             // wide.
             this.Width = this.Width * AuraHelper.dScaleX * AuraHelper.dDpiFactor;
@@ -91,8 +91,7 @@ namespace AURA.AURA_Model
             this.MainGrid.Height = this.Height;
             // The transform is centred on the canvas middle, which is (300, 230) for the 600 × 460
             // canvas.
-            System.Windows.Media.ScaleTransform transform = new System.Windows.Media.ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, this.ContentGrid.Width / 2, this.ContentGrid.Height / 2);
-            this.ContentGrid.RenderTransform = transform;
+            this.ContentGrid.RenderTransform = new System.Windows.Media.ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, this.ContentGrid.Width / 2, this.ContentGrid.Height / 2);
         }
 
         /// <summary>
@@ -101,7 +100,7 @@ namespace AURA.AURA_Model
         private void InitialAdvancedSettingUI()
         {
             // ZoneIndex is 1-based; zone 1 reads element 0.
-            PowerSwticher.IsChecked = (AuraHelper.AuraEffectUserDefineList[AuraHelper.ZoneIndex - 1].Power == 1) ? true : false;
+            PowerSwitcher.IsChecked = (AuraHelper.AuraEffectUserDefineList[AuraHelper.ZoneIndex - 1].Power == 1) ? true : false;
 
             // SyncEffectBtn setting
             SyncEffectBtn.IsChecked = AuraHelper.SyncAll == 0 ? false : SyncEffectBtn.IsChecked;
@@ -125,9 +124,9 @@ namespace AURA.AURA_Model
             }
 
             // The master switch is shown off only when all five effect boxes are off.
-            if (BootEffectBtn.IsChecked == false && PowerSwticher.IsChecked == false && SleepEffectBtn.IsChecked == false && ShutDownEffectBtn.IsChecked == false && OverClockEffectBtn.IsChecked == false)
+            if (BootEffectBtn.IsChecked == false && PowerSwitcher.IsChecked == false && SleepEffectBtn.IsChecked == false && ShutDownEffectBtn.IsChecked == false && OverClockEffectBtn.IsChecked == false)
             {
-                LightingSwticher.IsChecked = false;
+                LightingSwitcher.IsChecked = false;
             }
 
             // Slider setting
@@ -178,7 +177,7 @@ namespace AURA.AURA_Model
                     OCText.Visibility = Visibility.Collapsed;
                     OverClockEffectBtn.Visibility = Visibility.Collapsed;
                     AwakeText.Visibility = Visibility.Visible;
-                    PowerSwticher.Visibility = Visibility.Visible;
+                    PowerSwitcher.Visibility = Visibility.Visible;
                     AwakeBtn.Visibility = Visibility.Hidden;
                     SleepBtn.Visibility = Visibility.Hidden;
                     SleepEffectBtn.Visibility = Visibility.Visible;
@@ -209,7 +208,7 @@ namespace AURA.AURA_Model
                     OCText.Visibility = Visibility.Visible;
                     OverClockEffectBtn.Visibility = Visibility.Visible;
                     AwakeText.Visibility = Visibility.Visible;
-                    PowerSwticher.Visibility = Visibility.Visible;
+                    PowerSwitcher.Visibility = Visibility.Visible;
                     AwakeBtn.Visibility = Visibility.Hidden;
                     SleepBtn.Visibility = Visibility.Hidden;
                     SleepEffectBtn.Visibility = Visibility.Visible;
@@ -399,10 +398,10 @@ namespace AURA.AURA_Model
                 // Setting the master switch to null raises neither Checked nor Unchecked, so
                 // AllFeatures_CheckedChanged does not push this one change onto every box. The
                 // switch is then set to true only when every visible effect box is checked.
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 if (CheckOthersBox() == 1)
                 {
-                    LightingSwticher.IsChecked = true;
+                    LightingSwitcher.IsChecked = true;
                 }
             }
         }
@@ -424,12 +423,12 @@ namespace AURA.AURA_Model
 
                 AuraHelper.GeneralEffect[effect] = 0;
 
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 // The master switch turns off only when no visible effect box is left checked. A
                 // partial state leaves it indeterminate.
                 if (CheckOthersBox() == -1)
                 {
-                    LightingSwticher.IsChecked = false;
+                    LightingSwitcher.IsChecked = false;
                 }
             }
         }
@@ -465,10 +464,10 @@ namespace AURA.AURA_Model
                     AuraHelper.OC_Mode = 1;
                 }
 
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 if (CheckOthersBox() == 1)
                 {
-                    LightingSwticher.IsChecked = true;
+                    LightingSwitcher.IsChecked = true;
                 }
             }
         }
@@ -487,10 +486,10 @@ namespace AURA.AURA_Model
                 this.OnetimeBtn.IsEnabled = false;
                 this.RepeatBtn.IsEnabled = false;
 
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 if (CheckOthersBox() == -1)
                 {
-                    LightingSwticher.IsChecked = false;
+                    LightingSwitcher.IsChecked = false;
                 }
             }
         }
@@ -668,11 +667,11 @@ namespace AURA.AURA_Model
         }
 
         /// <summary>
-        /// Handles the Unchecked event of the SyncffectBtn control.
+        /// Handles the Unchecked event of the SyncEffectBtn control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs" /> instance containing the event data.</param>
-        private void SyncffectBtn_Unchecked(object sender, RoutedEventArgs e)
+        private void SyncEffectBtn_Unchecked(object sender, RoutedEventArgs e)
         {
             if (this.SyncEffectBtn != null)
             {
@@ -688,11 +687,11 @@ namespace AURA.AURA_Model
         }
 
         /// <summary>
-        /// Handles the Checked and Unchecked events of the SyncffectBtn control.
+        /// Handles the Checked and Unchecked events of the SyncEffectBtn control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs" /> instance containing the event data.</param>
-        private void SyncffectBtn_checked(object sender, RoutedEventArgs e)
+        private void SyncEffectBtn_Checked(object sender, RoutedEventArgs e)
         {
             // Nothing happens unless the sync page is enabled.
             if ((AuraHelper.IsSynPage == 1) && (this.SyncEffectBtn != null))
@@ -722,7 +721,7 @@ namespace AURA.AURA_Model
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs" /> instance containing the event data.</param>
         private void Power_Checked(object sender, RoutedEventArgs e)
         {
-            if (this.PowerSwticher != null)
+            if (this.PowerSwitcher != null)
             {
                 OkBtn.IsEnabled = true;
                 // Power applies to every zone, not only the current ZoneIndex.
@@ -733,10 +732,10 @@ namespace AURA.AURA_Model
 
                 AuraHelper.GeneralEffect["AwakeEffect"] = 1;
 
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 if (CheckOthersBox() == 1)
                 {
-                    LightingSwticher.IsChecked = true;
+                    LightingSwitcher.IsChecked = true;
                 }
             }
         }
@@ -748,7 +747,7 @@ namespace AURA.AURA_Model
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs" /> instance containing the event data.</param>
         private void Power_Unchecked(object sender, RoutedEventArgs e)
         {
-            if (this.PowerSwticher != null)
+            if (this.PowerSwitcher != null)
             {
                 OkBtn.IsEnabled = true;
                 foreach (AuraEffectUserDefine item in AuraHelper.AuraEffectUserDefineList)
@@ -758,10 +757,10 @@ namespace AURA.AURA_Model
 
                 AuraHelper.GeneralEffect["AwakeEffect"] = 0;
 
-                LightingSwticher.IsChecked = null;
+                LightingSwitcher.IsChecked = null;
                 if (CheckOthersBox() == -1)
                 {
-                    LightingSwticher.IsChecked = false;
+                    LightingSwitcher.IsChecked = false;
                 }
             }
         }
@@ -773,11 +772,11 @@ namespace AURA.AURA_Model
         /// <param name="e">The <see cref="System.Windows.RoutedEventArgs" /> instance containing the event data.</param>
         private void AllFeatures_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            if (this.LightingSwticher != null)
+            if (this.LightingSwitcher != null)
             {
                 this.OkBtn.IsEnabled = true;
                 // An indeterminate (null) state counts as off.
-                bool checkStatus = this.LightingSwticher.IsChecked == true;
+                bool checkStatus = this.LightingSwitcher.IsChecked == true;
 
                 var gridChildren = this.General_WrapPanel.Children.OfType<CheckBox>();
                 foreach (CheckBox itm in gridChildren)
@@ -802,7 +801,7 @@ namespace AURA.AURA_Model
 
             foreach (CheckBox item in checkBoxList)
             {
-                if (item != this.LightingSwticher)
+                if (item != this.LightingSwitcher)
                 {
                     // Only Visible boxes count, so effects hidden or collapsed for a model never
                     // block the all-checked state.

@@ -68,13 +68,13 @@ namespace AURA.AURA_Model
         };
 
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
 
         public AuraEffectSetting()
         {
             InitializeComponent();
             m_OriginWidth = Width;
-            m_OriginHeigh = Height;
+            m_OriginHeight = Height;
             Width = Width * AuraHelper.dScaleX * AuraHelper.dDpiFactor;
             Height = Height * AuraHelper.dScaleY * AuraHelper.dDpiFactor;
             MainGrid.Width = Width;
@@ -132,7 +132,7 @@ namespace AURA.AURA_Model
         public bool ShowSetting(Window OwnerW)
         {
             Owner = OwnerW;
-            CommonFunction.SetMask(true, Convert.ToUInt32(m_OriginWidth), Convert.ToInt32(m_OriginHeigh));
+            CommonFunction.SetMask(true, Convert.ToUInt32(m_OriginWidth), Convert.ToInt32(m_OriginHeight));
             return ShowDialog() == true;
         }
 

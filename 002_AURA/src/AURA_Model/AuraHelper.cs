@@ -81,15 +81,15 @@ namespace AURA.AURA_Model
             newStandardRecentColor.RecentCount = AuraCommonFunction.GetPrivateProfileInt("Selected", "RecentCount", 0, AuraIni);
             for (int iCnt = 0; iCnt < 10; iCnt++)
             {
-                newStandardRecentColor.StandarColor[iCnt].A = 255;
-                newStandardRecentColor.StandarColor[iCnt].R = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "R", 0, AuraIni);
-                newStandardRecentColor.StandarColor[iCnt].G = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "G", 0, AuraIni);
-                newStandardRecentColor.StandarColor[iCnt].B = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "B", 0, AuraIni);
+                newStandardRecentColor.StandardColor[iCnt].A = 255;
+                newStandardRecentColor.StandardColor[iCnt].R = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "R", 0, AuraIni);
+                newStandardRecentColor.StandardColor[iCnt].G = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "G", 0, AuraIni);
+                newStandardRecentColor.StandardColor[iCnt].B = (Byte)AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "B", 0, AuraIni);
                 newStandardRecentColor.StandardCirclePickerX[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "CirclePickerX", 0, AuraIni);
                 newStandardRecentColor.StandardCirclePickerY[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "CirclePickerY", 0, AuraIni);
                 newStandardRecentColor.StandardTrianglePickerX[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "TrianglePickerX", 0, AuraIni);
                 newStandardRecentColor.StandardTrianglePickerY[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "TrianglePickerY", 0, AuraIni);
-                newStandardRecentColor.StandarHue[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "Hue", 0, AuraIni);
+                newStandardRecentColor.StandardHue[iCnt] = AuraCommonFunction.GetPrivateProfileInt("StandardColor" + (iCnt + 1), "Hue", 0, AuraIni);
                 newStandardRecentColor.IsDefined[iCnt] = AuraCommonFunction.GetPrivateProfileInt("RecentColor" + (iCnt + 1), "IsDefined", 0, AuraIni);
                 newStandardRecentColor.RecentColor[iCnt].A = 255;
                 newStandardRecentColor.RecentColor[iCnt].R = (Byte)AuraCommonFunction.GetPrivateProfileInt("RecentColor" + (iCnt + 1), "R", 0, AuraIni);
@@ -507,14 +507,14 @@ namespace AURA.AURA_Model
             AuraCommonFunction.WritePrivateProfileString("Selected", "RecentCount", newStandardRecentColor.RecentCount + "", AuraIni);
             for (int iCnt = 0; iCnt < 10; iCnt++)
             {
-                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "R", newStandardRecentColor.StandarColor[iCnt].R + "", AuraIni);
-                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "G", newStandardRecentColor.StandarColor[iCnt].G + "", AuraIni);
-                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "B", newStandardRecentColor.StandarColor[iCnt].B + "", AuraIni);
+                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "R", newStandardRecentColor.StandardColor[iCnt].R + "", AuraIni);
+                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "G", newStandardRecentColor.StandardColor[iCnt].G + "", AuraIni);
+                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "B", newStandardRecentColor.StandardColor[iCnt].B + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "CirclePickerX", newStandardRecentColor.StandardCirclePickerX[iCnt] + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "CirclePickerY", newStandardRecentColor.StandardCirclePickerY[iCnt] + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "TrianglePickerX", newStandardRecentColor.StandardTrianglePickerX[iCnt] + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "TrianglePickerY", newStandardRecentColor.StandardTrianglePickerY[iCnt] + "", AuraIni);
-                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "Hue", newStandardRecentColor.StandarHue[iCnt] + "", AuraIni);
+                AuraCommonFunction.WritePrivateProfileString("StandardColor" + (iCnt + 1), "Hue", newStandardRecentColor.StandardHue[iCnt] + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("RecentColor" + (iCnt + 1), "IsDefined", newStandardRecentColor.IsDefined[iCnt] + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("RecentColor" + (iCnt + 1), "R", newStandardRecentColor.RecentColor[iCnt].R + "", AuraIni);
                 AuraCommonFunction.WritePrivateProfileString("RecentColor" + (iCnt + 1), "G", newStandardRecentColor.RecentColor[iCnt].G + "", AuraIni);
@@ -669,14 +669,14 @@ namespace AURA.AURA_Model
             // When pulse is set, pulse is cleared before the colour write and set again at the end
             // of the method.
             if (AuraEffectUserDefineList[0].PulseEffect == 1)
-                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, Convert.ToUInt32(0));
-            AuraCommonFunction.AsWMI_DeviceControl(0xC00C0000, Convert.ToUInt32(uiValue));
+                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, 0);
+            AuraCommonFunction.AsWMI_DeviceControl(0xC00C0000, uiValue);
 
             Logger.log_info("", "Zone", "2");
             if (AuraEffectUserDefineList[1].Power == 0)
             {
                 Logger.log_info("Registry:0x00000000", "Brightness", "DEVS:0xC0007000");
-                AuraCommonFunction.AsWMI_DeviceControl(0xC0007000, (UInt32)0x00);
+                AuraCommonFunction.AsWMI_DeviceControl(0xC0007000, 0x00);
             }                
             else
             {
@@ -688,12 +688,12 @@ namespace AURA.AURA_Model
             if (AuraEffectUserDefineList[0].PulseEffect == 1)
             {
                 Logger.log_info("Registry:0x00000001", "Pulse", "DEVS:0xC0100000");
-                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, Convert.ToUInt32(1));
+                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, 1);
             }
             else
             {
                 Logger.log_info("Registry:0x00000000", "Pulse", "DEVS:0xC0100000");
-                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, Convert.ToUInt32(0));
+                AuraCommonFunction.AsWMI_DeviceControl(0xC0100000, 0);
             }
         }
 
@@ -1241,7 +1241,7 @@ namespace AURA.AURA_Model
 
             // Only the low 16 bits of the status select the power state. Any value outside 0, 1
             // and 2 leaves Power unchanged, so a stale value from the profile survives.
-            switch (uResult % (UInt32)0x10000)
+            switch (uResult % 0x10000)
             {
                 case 0x00:
                     AuraHelper.AuraEffectUserDefineList[0].Power = (int)AuraMainPage.PowerSet.PowerOff;

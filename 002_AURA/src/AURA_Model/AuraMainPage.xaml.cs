@@ -18,7 +18,7 @@ namespace AURA.AURA_Model
         /// Rebuilt after the effect editor closes, so the instance shown in ViewModelGrid changes
         /// over the page's lifetime.
         /// </summary>
-        private AuraModule myAuraModue;
+        private AuraModule myAuraModule;
         public static bool IsChecked = true;
         private ColorHelper colorhelper = new ColorHelper();
         private string SelectedIniPath = "";
@@ -61,9 +61,9 @@ namespace AURA.AURA_Model
                 return;
             });
             task_getproname.Start();
-            myAuraModue = new AuraModule();
+            myAuraModule = new AuraModule();
             ViewModelGrid.Children.Clear();
-            ViewModelGrid.Children.Add(myAuraModue);
+            ViewModelGrid.Children.Add(myAuraModule);
             if (Model == "G20")
             {
                 ViewModelGrid.Margin = new Thickness(-50, 45, 0, 0);
@@ -223,7 +223,7 @@ namespace AURA.AURA_Model
 
             AuraEffectSetting effectSetting = new AuraEffectSetting();
             //关闭Timer
-            myAuraModue.TimerStop();
+            myAuraModule.TimerStop();
             ViewModelGrid.Children.Clear();
            
             string imageFile = "pack://siteoforigin:,,,/AURA/resource/" + AuraHelper.ModelName + "_AURA/briveria_aegis_" + AuraHelper.ModelName + "_body.png";
@@ -236,9 +236,9 @@ namespace AURA.AURA_Model
             //设置结束后重新获取状态值
             RefreshMainUI();
             ViewModelGrid.Children.Clear();
-            myAuraModue = new AuraModule();
-            ViewModelGrid.Children.Add(myAuraModue);
-            myAuraModue.ResetAuraEffect();
+            myAuraModule = new AuraModule();
+            ViewModelGrid.Children.Add(myAuraModule);
+            myAuraModule.ResetAuraEffect();
             // OK saved: what was read back above, each zone's effect derived from it, is applied
             // as Apply does.
             if (saved)
@@ -278,7 +278,7 @@ namespace AURA.AURA_Model
                 SettingBtn.IsEnabled = true;
                 PowerSwitch.IsEnabled = true;
                 RefreshMainUI();
-                myAuraModue.ResetAuraEffect();
+                myAuraModule.ResetAuraEffect();
                 return;
             }
             
@@ -347,7 +347,7 @@ namespace AURA.AURA_Model
             ApplyBtn.IsEnabled = true;
 
             ApplyBtn_Click(ApplyBtn, null);
-            myAuraModue.ResetAuraEffect();
+            myAuraModule.ResetAuraEffect();
         }
 
         #endregion

@@ -391,18 +391,18 @@ namespace AURA.AURA_Model
             PulseEffectStoryBoard2.Completed -= new EventHandler(G12_Zone2NextPulseColor);
             PulseEffectStoryBoard2.Stop();
             PulseEffectStoryBoard2.Children.Clear();
-            int ZoneTotle = 0;
+            int ZoneTotal = 0;
             // The sync page drives only zone 1.
             if (AuraHelper.IsSynPage == 1)
             {
-                ZoneTotle = 1;
+                ZoneTotal = 1;
             }
             else
             {
-                ZoneTotle = 2;
+                ZoneTotal = 2;
             }
 
-            for (int i = 0; i < ZoneTotle; i++)
+            for (int i = 0; i < ZoneTotal; i++)
             {
                 Duration duration1;
 
@@ -791,17 +791,17 @@ namespace AURA.AURA_Model
             PulseEffectStoryBoard2.Completed -= new EventHandler(G21_Zone2NextPulseColor);
             PulseEffectStoryBoard2.Stop();
             PulseEffectStoryBoard2.Children.Clear();
-            int ZoneTotle = 0;
+            int ZoneTotal = 0;
             if (AuraHelper.IsSynPage == 1)
             {
-                ZoneTotle = 1;
+                ZoneTotal = 1;
             }
             else
             {
-                ZoneTotle = 2;
+                ZoneTotal = 2;
             }
 
-            for (int i = 0; i < ZoneTotle; i++)
+            for (int i = 0; i < ZoneTotal; i++)
             {
                 Duration duration1;
 
@@ -1703,7 +1703,7 @@ namespace AURA.AURA_Model
 
             // The index is read outside the dispatched action, stepped inside it, and written back
             // at the end.
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 if (zoneColorIndex < AuraHelper.ColorDataClassList[(zoneIndex - 1)].colorCount - 1)
                 {
@@ -1742,7 +1742,7 @@ namespace AURA.AURA_Model
                 }
             });
             // Invoke blocks the timer thread until the UI thread has drawn the frame.
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         /// <summary>
@@ -1752,7 +1752,7 @@ namespace AURA.AURA_Model
         public void G12RainBowAndComet(object sender, EventArgs e, int zoneIndex)
         {
             String UriStr1 = ""; String UriStr2 = "";
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 if (AuraHelper.AuraEffectUserDefineList[zoneIndex - 1].Power == 1 &&
                     AuraHelper.AuraEffectUserDefineList[zoneIndex - 1].RainbowEffect == 1)
@@ -1834,7 +1834,7 @@ namespace AURA.AURA_Model
                     }
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
         /// <summary>
         /// G21 version of the timer effects. Zone 2's pictures are split across brushes 3 and 4 for
@@ -1843,7 +1843,7 @@ namespace AURA.AURA_Model
         public void G21RainBowAndComet(object sender, EventArgs e, int zoneIndex)
         {
             String UriStr2 = ""; String UriStr3 = "";
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 if (AuraHelper.AuraEffectUserDefineList[zoneIndex - 1].Power == 1 &&
                     AuraHelper.AuraEffectUserDefineList[zoneIndex - 1].RainbowEffect == 1)
@@ -1951,7 +1951,7 @@ namespace AURA.AURA_Model
                     }
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         /// <summary>
@@ -2098,7 +2098,7 @@ namespace AURA.AURA_Model
         /// </summary>
         public void G20G31MasterWave_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[0].Power == 1 && AuraHelper.AuraEffectUserDefineList[0].StaticEffect == 1)
@@ -2149,7 +2149,7 @@ namespace AURA.AURA_Model
                     }
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         /// <summary>
@@ -2336,7 +2336,7 @@ namespace AURA.AURA_Model
         /// </summary>
         public void G20G31SlaveWave_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[1].Power == 1 && AuraHelper.AuraEffectUserDefineList[1].StaticEffect == 1)
@@ -2384,7 +2384,7 @@ namespace AURA.AURA_Model
                     }
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         /// <summary>
@@ -2392,7 +2392,7 @@ namespace AURA.AURA_Model
         /// </summary>
         public void G20G31Zone3_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[2].Power == 1 && AuraHelper.AuraEffectUserDefineList[2].StaticEffect == 1)
@@ -2437,7 +2437,7 @@ namespace AURA.AURA_Model
                     HelperAuraZoneImageBrush(UriStr, 2, Zone3StaticColorIndex, false);
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
         #endregion
 
@@ -2911,7 +2911,7 @@ namespace AURA.AURA_Model
 
         public void GT51Zone1_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[0].Power == 1 && AuraHelper.AuraEffectUserDefineList[0].StaticEffect == 1)
@@ -2947,12 +2947,12 @@ namespace AURA.AURA_Model
                     HelperAuraZoneImageBrush(UriStr, 0, Zone1StaticColorIndex, false);
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         public void GT51Zone2_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[1].Power == 1 && AuraHelper.AuraEffectUserDefineList[1].StaticEffect == 1)
@@ -2988,12 +2988,12 @@ namespace AURA.AURA_Model
                     HelperAuraZoneImageBrush(UriStr, 1, Zone2StaticColorIndex, false);
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         public void GT51Wave_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 if (AuraHelper.AuraEffectUserDefineList[2].Power == 1 && AuraHelper.AuraEffectUserDefineList[2].WaveEffect == 1 && AuraHelper.AuraEffectUserDefineList[2].WaveEffectUp == 1)
                 {
@@ -3012,7 +3012,7 @@ namespace AURA.AURA_Model
                     GT51Zone3Wave("TwoDown");
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
 
         /// <summary>
@@ -3329,7 +3329,7 @@ namespace AURA.AURA_Model
 
         public void GD30Zone1_Elapsed(object sender, EventArgs e)
         {
-            Action Dispacher = new Action(() =>
+            Action dispatchedAction = new Action(() =>
             {
                 //靜態色覆蓋功能:Static Over Background
                 if (AuraHelper.AuraEffectUserDefineList[0].Power == 1 && AuraHelper.AuraEffectUserDefineList[0].StaticEffect == 1)
@@ -3346,7 +3346,7 @@ namespace AURA.AURA_Model
                     HelperAuraZoneImageBrush(UriStr, 0, Zone1StaticColorIndex, false);
                 }
             });
-            this.Dispatcher.Invoke(Dispacher);
+            this.Dispatcher.Invoke(dispatchedAction);
         }
         #endregion
 

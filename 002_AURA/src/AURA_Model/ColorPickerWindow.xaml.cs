@@ -28,10 +28,9 @@ namespace AURA.AURA_Model
             MainGrid.Height = this.Height;
             // The scale is centred on the middle of ContentGrid, (320, 235) before scaling, so the
             // drawing grows evenly on every side.
-            ScaleTransform xform2 = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
-            ContentGrid.RenderTransform = xform2;
+            ContentGrid.RenderTransform = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
 
-            InitialColorAndPosision();
+            InitialColorAndPosition();
             SetMultiLanguage();
         }
 
@@ -114,14 +113,14 @@ namespace AURA.AURA_Model
         /// Paints the ten standard swatches and the first RecentCount recent swatches, then
         /// restores the zone's selected colour and both picker positions.
         /// </summary>
-        private void InitialColorAndPosision()
+        private void InitialColorAndPosition()
         {
             CheckBox tempCheck;
 
             for (int i = 1; i <= 10; i++)
             {
                 tempCheck = this.FindName("StandardColor" + i) as CheckBox;
-                tempCheck.Background = new SolidColorBrush(AuraHelper.newStandardRecentColor.StandarColor[i - 1]);
+                tempCheck.Background = new SolidColorBrush(AuraHelper.newStandardRecentColor.StandardColor[i - 1]);
             }
 
             // Recent swatches stay disabled, as set in the XAML, unless IsDefined marks the slot.
@@ -369,7 +368,7 @@ namespace AURA.AURA_Model
 
         /// <summary>
         /// Writes the current colour, picker positions and hue into the zone's slot at colorIndex,
-        /// which is 1-based and, as in InitialColorAndPosision, no higher than colorCount.
+        /// which is 1-based and, as in InitialColorAndPosition, no higher than colorCount.
         /// Positions and hue are scaled by 1000 and rounded to fit the integer fields, so 152.5
         /// becomes 152500 and reads back unchanged.
         /// </summary>

@@ -15,13 +15,13 @@ namespace AURA.AURA_Model
         /// </summary>
         public Boolean IsSave = false;
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
 
         public SaveProfileWindow()
         {
             InitializeComponent();
             m_OriginWidth = this.Width;
-            m_OriginHeigh = this.Height;
+            m_OriginHeight = this.Height;
 
             // The window is scaled by both the scale factor and DPI factor. At 400 wide with
             // factors 1.25 and 1.5, it becomes 750.
@@ -31,8 +31,7 @@ namespace AURA.AURA_Model
             MainGrid.Height = this.Height;
             // Scales the fixed 400x250 canvas around its centre so its content fills the enlarged
             // window.
-            ScaleTransform sc = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height/2);
-            ContentGrid.RenderTransform = sc;
+            ContentGrid.RenderTransform = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
             SetMultiLanguage();
         }
         private void SetMultiLanguage()

@@ -223,14 +223,14 @@ namespace AURA.AURA_Model
                 new XElement("version", version),
                 new XElement("funcid", funcid),
                 new XElement("device",
-                    new XAttribute("key", "Group"), //group devcie is the template and container.
+                    new XAttribute("key", "Group"), //group device is the template and container.
 
                     new XElement("isenabled", Power),
                     new XElement("scene",
                         new XElement("state", AuraState.STATE_S0),//add s0 state
                         new XElement("mode",                                 // add mode
                             new XAttribute("key", mode),
-                            new XElement("iscolorsynced", iscolorsynced), //0 ~ seperate , 1 ~ sync
+                            new XElement("iscolorsynced", iscolorsynced), //0 ~ separate , 1 ~ sync
                             new XElement("singlecolor", singlecolor),
                             new XElement("effect_speed", effect_speed)                     
                         )

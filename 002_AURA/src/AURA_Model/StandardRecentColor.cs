@@ -11,16 +11,12 @@ namespace AURA.AURA_Model
         public int[] IsDefined;
         public int RecentCount;
 
-        /// <summary>
-        /// StandarColor is spelled as it stands; a rename also changes every member access that
-        /// uses it.
-        /// </summary>
-        public Color[] StandarColor, RecentColor;
+        public Color[] StandardColor, RecentColor;
         
         public int[] StandardCirclePickerX, StandardCirclePickerY, StandardTrianglePickerX, StandardTrianglePickerY;
         public int[] RecentCirclePickerX, RecentCirclePickerY, RecentTrianglePickerX, RecentTrianglePickerY;
 
-        public int[] StandarHue;//Used to init the hue slider
+        public int[] StandardHue;//Used to init the hue slider
         public int[] RecentHue;
 
         public StandardRecentColor()
@@ -29,7 +25,7 @@ namespace AURA.AURA_Model
             // start at zero or default Color.
             IsDefined = new int[10];
 
-            StandarColor = new Color[10];
+            StandardColor = new Color[10];
             RecentColor = new Color[10];
 
             StandardCirclePickerX = new int[10];
@@ -42,7 +38,7 @@ namespace AURA.AURA_Model
             RecentTrianglePickerX = new int[10];
             RecentTrianglePickerY = new int[10];
 
-            StandarHue = new int[10];
+            StandardHue = new int[10];
             RecentHue = new int[10];
         }
     }

@@ -17,21 +17,20 @@ namespace AURA.AURA_Model
         bool SaveIf = false;
         bool IfSetMask;
         private double m_OriginWidth;
-        private double m_OriginHeigh;
+        private double m_OriginHeight;
 
         public WarningWindow()
         {
             InitializeComponent();
             m_OriginWidth = this.Width;
-            m_OriginHeigh = this.Height;
+            m_OriginHeight = this.Height;
 
             // Same sizing as SaveProfileWindow: the base size times the scale and DPI factors.
             this.Width = this.Width * AuraHelper.dScaleX * AuraHelper.dDpiFactor;
             this.Height = this.Height * AuraHelper.dScaleY * AuraHelper.dDpiFactor;
             MainGrid.Width = this.Width;
             MainGrid.Height = this.Height;
-            ScaleTransform sc = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
-            ContentGrid.RenderTransform = sc;
+            ContentGrid.RenderTransform = new ScaleTransform(AuraHelper.dScaleX * AuraHelper.dDpiFactor, AuraHelper.dScaleY * AuraHelper.dDpiFactor, ContentGrid.Width / 2, ContentGrid.Height / 2);
             SetMultiLanguage();
         }
         private void SetMultiLanguage()
@@ -57,7 +56,7 @@ namespace AURA.AURA_Model
                     this.Owner = OwnerW;
                     // SetMask is passed the unscaled original size as uint width and int height.
                     uint OriginWidth = Convert.ToUInt32(m_OriginWidth);
-                    int OriginHeight = Convert.ToInt32(m_OriginHeigh);
+                    int OriginHeight = Convert.ToInt32(m_OriginHeight);
 
                     CommonFunction.SetMask(true, OriginWidth, OriginHeight);
                 }
