@@ -73,14 +73,14 @@ namespace AURA.AURA_Model
                 AuraHelper.GL12CP_GetEffectBIOS();
                 SettingBtn.Visibility =  Visibility.Hidden;
             }
-            // Gird_G12 has no children and is always hidden here.
-            Gird_G12.Visibility = Visibility.Hidden;
+            // Grid_G12 has no children and is always hidden here.
+            Grid_G12.Visibility = Visibility.Hidden;
 
             if (AuraHelper.IsOldModel())
             {
-                // Old models must have a grid named "Gird_" plus the model name, or grid is null
+                // Old models must have a grid named "Grid_" plus the model name, or grid is null
                 // and the next line throws.
-                Grid grid = this.FindName("Gird_" + AuraHelper.ModelName) as Grid;
+                Grid grid = this.FindName("Grid_" + AuraHelper.ModelName) as Grid;
                 grid.Visibility = Visibility.Visible;
             }
             else
