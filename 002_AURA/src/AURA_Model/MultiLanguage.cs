@@ -91,13 +91,11 @@ namespace AURA.AURA_Model {
         //Translate String from the Language File.
         //case key not found, use the key itself as default string.
         public static string Translate(string szString) {
-            string szLang = string.Empty;
-            StringBuilder szLag = new StringBuilder(255);
+            StringBuilder szLanguage = new StringBuilder(255);
             // The key itself is the default, so a missing translation or an unset language file
             // returns the input; values longer than 254 characters are truncated.
-            GetPrivateProfileString(_Translations_, szString, szString, szLag, 255, m_LanguageFile);
-            szLang = szLag.ToString();
-            return szLang;
+            GetPrivateProfileString(_Translations_, szString, szString, szLanguage, 255, m_LanguageFile);
+            return szLanguage.ToString();
         }
 
         //=============================================================================
