@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Media;
 using System.Threading;
-using AURA;
 
 namespace AURA.AURA_Model
 {
