@@ -85,12 +85,12 @@ namespace AEGISIII
                 // The template must be applied before FindName, or FindName returns null and
                 // setting Text throws. The empty catch then leaves the remaining labels unset.
                 BtnYes.ApplyTemplate();
-                TextBlock text1 = (TextBlock)BtnYes.Template.FindName("TextContent", BtnYes);
-                text1.Text = MultiLanguage.Translate("SAVE");
+                TextBlock yesText = (TextBlock)BtnYes.Template.FindName("TextContent", BtnYes);
+                yesText.Text = MultiLanguage.Translate("SAVE");
 
                 BtnCancel.ApplyTemplate();
-                TextBlock text2 = (TextBlock)BtnCancel.Template.FindName("TextContent", BtnCancel);
-                text2.Text = MultiLanguage.Translate("CANCEL");
+                TextBlock cancelText = (TextBlock)BtnCancel.Template.FindName("TextContent", BtnCancel);
+                cancelText.Text = MultiLanguage.Translate("CANCEL");
 
 
                 ProcessText.Text = MultiLanguage.Translate("Processing") + "...";

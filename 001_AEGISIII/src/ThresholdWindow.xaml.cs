@@ -64,13 +64,13 @@ namespace AEGISIII
 
                 // 套版
                 BtnYes.ApplyTemplate();
-                TextBlock temp = (TextBlock)BtnYes.Template.FindName("TextContent", BtnYes);
-                temp.Text = MultiLanguage.Translate("APPLY");
+                TextBlock yesText = (TextBlock)BtnYes.Template.FindName("TextContent", BtnYes);
+                yesText.Text = MultiLanguage.Translate("APPLY");
 
 
                 BtnCancel.ApplyTemplate();
-                TextBlock temp1 = (TextBlock)BtnCancel.Template.FindName("TextContent", BtnCancel);
-                temp1.Text = MultiLanguage.Translate("CANCEL");
+                TextBlock cancelText = (TextBlock)BtnCancel.Template.FindName("TextContent", BtnCancel);
+                cancelText.Text = MultiLanguage.Translate("CANCEL");
 
                 TemperatureText.Text = "[ " + MultiLanguage.Translate("TEMPERATURE") + " ]";
                 VoltageText.Text = "[ " + MultiLanguage.Translate("VOLTAGE") + " ]";
